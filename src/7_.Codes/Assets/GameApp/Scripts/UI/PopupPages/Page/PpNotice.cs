@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Dart.Utility;
+
+namespace Dart.GameApp
+{
+    public class PpNotice : PopupPage
+    {
+    }
+
+}

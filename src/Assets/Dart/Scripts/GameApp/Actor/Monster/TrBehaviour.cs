@@ -1,0 +1,7 @@
+namespace Dart.GameApp
+{
+	public class TrBehaviour : MonsterBehaviour
+	{
+		
+	}
+}

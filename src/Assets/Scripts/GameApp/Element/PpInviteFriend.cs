@@ -1,0 +1,11 @@
+using Dart.GameCore;
+using Dart.GameForUnity.Actor;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Dart.GameApp
+{
+    public class PpInviteFriend : PopupPage
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Dart.GameApp
+{
+    public class MapUi : MonoBehaviour
+    {
+    }
+}

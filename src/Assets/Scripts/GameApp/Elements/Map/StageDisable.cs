@@ -1,0 +1,13 @@
+using Dart.UI.Elements.Map;
+
+namespace Dart.GameApp
+{
+    public class StageDisable : BaseMapButton
+    {
+        public void Awake()
+        {
+            mSpotType = ESpotType.Stage;
+            mClearType = EClearType.Disable;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Dart.GameCore;
+using Dart.UI.Elements;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Dart.GameApp
+{
+    public class StageEnable : BaseMapButton
+    {
+        public Image mStarImage;
+        public Sprite[] mStarSprites;
+    }
+}

@@ -1,0 +1,9 @@
+using Dart.Utility;
+
+namespace Dart.GameApp
+{
+    public class SphinxBehaviour : GoldLionBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Dart.GameApp
+{
+    public class StageChallenge : BaseMapButton
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace Dart.GameApp
+{
+    public static class EProductTypeInfo
+    {
+        private static readonly string[] cNames;
+        private static readonly int cCount;
+        private static readonly Dictionary<string, EProductType> cDictionary;
+
+
+        static EProductTypeInfo()
+        {
+            cDictionary = new Dictionary<string, EProductType>();
+            cNames = System.Enum.GetNames(typeof(EProductType));
+            cCount = cNames.Length;
+
+            for (int i = 0; i < cCount; ++i)
+            {
+                cDictionary.Add(cNames[i], (EProductType)i);
+            }
+        }
+
+        public static int GetCount()
+        {
+            return cCount;
+        }
+
+        public static string GetName(int index)
+        {
+            return cNames[index];
+        }
+
+        public static string GetName(EProductType index)
+        {
+            return cNames[(int)index];
+        }
+
+        public static EProductType GetProductTypeById(string id)
+        {
+            return GetEnum(id);
+        }
+
+        public static EProductType GetEnum(string name)
+        {
+            EProductType id;
+            cDictionary.TryGetValue(name, out id);
+            return id;
+        }
+
+        public static bool IsExist(string name, out EProductType type)
+        {
+            EProductType temp = EProductType.dimon10;
+            var retValue = cDictionary.TryGetValue(name, out temp);
+            type = temp;
+
+            return retValue;
+        }
+
+        public static string[] GetAllProductIds()
+        {
+            return cNames;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Dart.GameApp
+{
+
+    public enum AdRewardType
+    {
+        Coin,
+        Heart
+    }
+
+    public class IAds
+    {
+
+    }
+
+}
