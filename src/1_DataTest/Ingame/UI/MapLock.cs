@@ -53,7 +53,7 @@ namespace Dart.GameApp
         {
             float percentage = 0f;
 
-            if (type != ETeamType.ZALRONIX_TEAM)
+            if (type != ETeamType.TeamZalronix)
             {
                 float startAngle = cZalronixTurnArrowAngle;
                 float endAngle = cMonsterTurnArrowAngle;
@@ -91,7 +91,7 @@ namespace Dart.GameApp
 
             float startAngle;
             float endAngle;
-            if (type == ETeamType.ZALRONIX_TEAM)
+            if (type == ETeamType.TeamZalronix)
             {
                 startAngle = MapLock.cMonsterTurnArrowAngle;
                 endAngle = MapLock.cZalronixTurnArrowAngle;
@@ -104,7 +104,7 @@ namespace Dart.GameApp
 
             this.mGage.fillAmount = 0f;
 
-            if (type == ETeamType.ZALRONIX_TEAM)
+            if (type == ETeamType.TeamZalronix)
             {
                 this.StartCoroutine(this.MovingTurnArrow(type, startAngle, endAngle));
             }
@@ -125,7 +125,7 @@ namespace Dart.GameApp
                 percentage = Mathf.Min(percentage, 1.0f);
                 float angle = Easing.EaseOutBounce(startAngle, endAngle, percentage);
 
-                if (type == ETeamType.ZALRONIX_TEAM)
+                if (type == ETeamType.TeamZalronix)
                 {
                     this.mGage.fillAmount = percentage;
                 }
@@ -138,7 +138,7 @@ namespace Dart.GameApp
 
             this.mIsDoingMovingTurnArrow = false;
 
-            if (type == ETeamType.ZALRONIX_TEAM && GameStatus.IsMyTurn(type))
+            if (type == ETeamType.TeamZalronix && GameStatus.IsMyTurn(type))
             {
                 EffectManager.ShowEffect(EEffectType.TurnAlarmDust, null, this.transform.position + new Vector3(0f, 0f, -2f));
                 EffectManager.ShowEffect(EEffectType.TurnAlarmDustPiece, null, this.transform.position + new Vector3(0f, -25f, -1f));

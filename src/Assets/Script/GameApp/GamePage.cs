@@ -378,8 +378,10 @@ namespace Dart.GameApp
                 // google admob
                 GoogleAdmobImpl.Instance.ShowVideoAd();
 
-				// defeat, popup game over
-				ShowGameOverPopup(new[]{false,false,false});
+				// defeat, popup continue (declining shows game over)
+				PpContinue continuePopup = ObjectPool.Instance.GetPopup(typeof(PpContinue)) as PpContinue;
+				continuePopup.Ready(this, PpContinue.EContinueType.ResurrectionEgg, GameStatus.GetTemporaryCoin());
+				continuePopup.OnShow();
 			}
 
 
@@ -1257,7 +1259,7 @@ namespace Dart.GameApp
 		/// </summary>
 		private void TransferFocusActor()
 		{
-			for (EActorType type = EActorType.Zalronix; type <= EActorType.Bombi; type++)
+			for (EActorType type = EActorType.Zalronix; type <= EActorType.Shoun; type++)
 			{
 				if (PlayingActor.GetActorCount(type) == 1)
 				{
@@ -1272,7 +1274,7 @@ namespace Dart.GameApp
 		/// </summary>
 		private void DisableTrailRenderer()
 		{
-			for (EActorType type = EActorType.Zalronix; type <= EActorType.Bombi; type++)
+			for (EActorType type = EActorType.Zalronix; type <= EActorType.Shoun; type++)
 			{
 				if (PlayingActor.GetActorCount(type) == 1)
 				{

@@ -1,4 +1,3 @@
-using Dart.Logic;
 using UnityEngine;
 using Dart.Utility;
 

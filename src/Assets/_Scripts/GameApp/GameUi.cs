@@ -153,7 +153,7 @@ namespace Dart.GameApp
 
         public IEnumerator ChangeTurn(int turn, ETeamType type)
         {
-            if(type == ETeamType.Player)
+            if(type == ETeamType.TeamZalronix)
             {
                 RefreshPotionButton();
             }

@@ -1,5 +1,3 @@
-using Dart.GameCore;
-using Dart.GameForUnity.Actor;
 using Dart.Utility;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using Dart.GameCore;
-using Dart.GameForUnity.Actor;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,3 @@
-using Dart.GameCore;
-using Dart.GameForUnity.Actor;
-using Dart.Logic.Actor;
-using Dart.Network;
 using Dart.Utility;
 using System.Collections;
 using UnityEngine;

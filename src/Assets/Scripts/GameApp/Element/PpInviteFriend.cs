@@ -1,5 +1,3 @@
-using Dart.GameCore;
-using Dart.GameForUnity.Actor;
 using UnityEngine;
 using UnityEngine.UI;
 

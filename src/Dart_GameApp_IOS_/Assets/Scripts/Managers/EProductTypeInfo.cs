@@ -3,6 +3,16 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+    // 이름이 그대로 스토어 상품 id (EProductTypeInfo.GetAllProductIds)
+    public enum EProductType
+    {
+        dimon10,
+        dimon25,
+        dimon55,
+        dimon120,
+        dimon400
+    }
+
     public static class EProductTypeInfo
     {
         private static readonly string[] cNames;

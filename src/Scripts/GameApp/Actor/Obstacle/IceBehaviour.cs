@@ -1,4 +1,3 @@
-using Dart.UI.Util;
 
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using tk2dRuntime.TileMap;
-using Dart.UI.Util;
 using Dart.Utility;
 
 namespace Dart.GameApp
@@ -193,7 +191,7 @@ namespace Dart.GameApp
 
 		public virtual void HitByItem( EItemType item )
 		{
-			if(item == EItemType.Lightning)
+			if(item == EItemType.Lightning || item == EItemType.Hammer)
 			{
 				this.SetDead();
 			}

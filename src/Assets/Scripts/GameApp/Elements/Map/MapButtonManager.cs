@@ -1,5 +1,3 @@
-using Dart.GameCore;
-using Dart.UI.Elements.Map;
 using System.Collections.Generic;
 
 namespace Dart.GameApp

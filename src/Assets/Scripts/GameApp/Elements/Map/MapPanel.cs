@@ -1,8 +1,6 @@
 using Dart.Utility;
 using UnityEngine;
 using UnityEngine.UI;
-using Dart.GameCore;
-using Orange.Extension;
 
 namespace Dart.GameApp
 {

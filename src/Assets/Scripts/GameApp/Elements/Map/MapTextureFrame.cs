@@ -1,5 +1,3 @@
-using Dart.GameCore;
-using Dart.UI.Elements.Map;
 using UnityEngine;
 using UnityEngine.UI;
 

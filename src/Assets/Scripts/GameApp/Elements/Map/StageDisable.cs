@@ -1,4 +1,3 @@
-using Dart.UI.Elements.Map;
 
 namespace Dart.GameApp
 {

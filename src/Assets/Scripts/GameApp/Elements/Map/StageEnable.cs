@@ -1,5 +1,3 @@
-using Dart.GameCore;
-using Dart.UI.Elements;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dart.Stores.User.Entities;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,6 +22,7 @@ namespace Dart.GameApp
         private Text mDimonText;
         private Text mCoinText;
         private Text mHeartText;
+        private readonly LobbyUi mLobbyUi;
 
         private string mRecordFormat = "최고 점수: {0}\n마지막 스테이지: {1}";
 
@@ -34,6 +34,7 @@ namespace Dart.GameApp
         {
             AppLogic.Instance.AddRefreshPage(this);
 
+            mLobbyUi = AppLogic.Instance.GetLobbyUiTransform().GetComponentInChildren<LobbyUi>();
             mChildButtons = AppLogic.Instance.GetLobbyUiTransform().GetComponentsInChildren<Button>().ToList();
             mChildButtons = mChildButtons.Where(button => button.enabled).ToList();
 
@@ -63,6 +64,7 @@ namespace Dart.GameApp
             GoogleAdmobImpl.Instance.ShowBannerAd();
 
             Dart.Utility.Miscellaneous.SetActive(AppLogic.Instance.GetLobbyUiTransform(), true);
+            mLobbyUi.OnShow();
             AppLogic.Instance.AddRefreshPage(this);
 
             UpdateEggs();
@@ -76,6 +78,7 @@ namespace Dart.GameApp
         {
             GoogleAdmobImpl.Instance.HideBannerAd();
 
+            mLobbyUi.OnHide();
             Dart.Utility.Miscellaneous.SetActive(AppLogic.Instance.GetLobbyUiTransform(), false);
         }
 

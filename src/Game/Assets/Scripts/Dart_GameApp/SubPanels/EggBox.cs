@@ -1,6 +1,5 @@
 using Dart.GameApp;
 using Dart.Utility;
-using Sbl;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Dart.GameApp;
 using Dart.Utility;
-using Sbl;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using Dart.GameApp;
 using Dart.Social;
 using Dart.Utility;
-using Sbl;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,6 +18,7 @@ namespace Dart.GameApp
         public void FillMessage(List<Message> messageList)
         {
             mItemList.Add(mScrollItem);
+            mScrollItem.gameObject.SetActive(0 < messageList.Count);
 
             RectTransform recttransform = mScrollItem.transform as RectTransform;
             float anchoredX = recttransform.anchoredPosition.x;
@@ -32,7 +32,7 @@ namespace Dart.GameApp
                 mItemList.Add(cloneItem);
             }
 
-            for (int i = 0; i < mItemList.Count; ++i)
+            for (int i = 0; i < messageList.Count; ++i)
             {
                 Vector2 position = new Vector2(anchoredX, anchoredY - (deltaHeight+10f) * i);
                 mItemList[i].Set(this, messageList[i], i, position);

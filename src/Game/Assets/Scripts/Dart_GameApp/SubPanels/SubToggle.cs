@@ -1,6 +1,5 @@
 using Dart.GameApp;
 using Dart.Utility;
-using Sbl;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -529,6 +529,7 @@ namespace Dart.GameApp
 		private		void 		StartHeartTimer()
 		{					
 			CheckHeartTimer();
+			new Thread(HeartTimerThread) { IsBackground = true }.Start();
 			
 			StartCoroutine( CoHeartTimer());
 		}

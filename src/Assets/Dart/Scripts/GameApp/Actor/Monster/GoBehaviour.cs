@@ -21,7 +21,7 @@ namespace Dart.GameApp
 
 		public override void AfterTurn()
 		{
-			base.BeforeTurn();
+			base.AfterTurn();
 			
 			if( mPossibleFade )
 			{

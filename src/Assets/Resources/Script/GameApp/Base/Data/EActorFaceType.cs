@@ -3,6 +3,19 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	public enum EActorFaceType
+	{
+		IDLE,
+		IDLE2,
+		ATTACK,
+		ATTACK2,
+		HITTED,
+		SUPRISE,
+		WIN,
+		DIE,
+		ATTACK3
+	}
+
 	public static class EActorFaceTypeInfo
 	{
 		private static readonly string[]						cNames;

@@ -3,6 +3,56 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	// 이름은 프리팹 이름(Prefab/Actor/<Name>)이고, 소문자로 바꾸면 스프라이트 이름 앞부분
+	public enum EActorType
+	{
+		// 틴보 팀
+		Zalronix,
+		Uto,
+		Nora,
+		Jaymi,
+		Jjong,
+		Erai,
+		Bimpi,
+		Shoun,
+		TeamZalronixMax,		// 틴보 팀 끝
+
+		// 몬스터 팀
+		Thief,
+		ThiefKing,
+		SeaThief,
+		SeaThiefKing,
+		Bear,
+		Cactus,
+		Eskimo,
+		Go,
+		Gol,
+		Gold,
+		Jombi,
+		Monk,
+		Owl,
+		Pen,
+		Sh,
+		Tiger,
+		Zombie,
+		Tr,
+		TeamMonsterenderMax,	// 몬스터 팀 끝
+
+		// 장애물
+		Wood,
+		Ice,
+		Rock,
+		Tire,
+		Marsh,
+		Puddle,
+		GoldLion,
+		Sphinx,
+		BlackIce,
+		Anchor,
+		ObstacleFortuneCookie,
+		WorldEnderMax			// 전체 끝
+	}
+
 	public static class EActorTypeInfo
 	{
 		public const float cDepth = 65.0f;

@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	public enum EClearType
+	{
+		Disable,
+		Challenge,
+		Enable
+	}
+
 	public static class EClearTypeInfo
 	{
 		private static readonly string[]						cNames;

@@ -3,6 +3,49 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	public enum EEffectType
+	{
+		// 캐릭터 충돌, 죽음
+		CharacterCollisionPiece,
+		CharacterDieExplosion,
+		CharacterDieGhost,
+		CollisionScore,
+		CoinBurst,
+
+		// 틴보 스킬
+		SkillMirrorShotZalronix,
+		SkillHealingNora,
+		SkillIceShotJaymi,
+		SkillHelperShotJJong,
+		SkillBoostShotErai,
+		BombExplosion,
+		SkillFireShotShounFire,
+
+		// 장애물
+		WoodHitDust,
+		IceblockHitPiece,
+		IceblockDestroyPiece,
+
+		// 아이템, 물약
+		Thunderstorm,
+		LightningBolt,
+		BrokenMapLock,
+		BrokenSmoke,
+		PotionArrow,
+
+		// 턴 알림
+		TurnAlarmDust,
+		TurnAlarmDustPiece,
+		TurnAlarmStar,
+
+		// 팝업, 로비 연출
+		PopLevelUp,
+		PopStarEffect,
+		PopStarClearEffect,
+		ConfettiBurstLR,
+		ConfettiBurstRL
+	}
+
 	public static class EEffectTypeInfo
 	{
 		private static readonly string[]						cNames;

@@ -3,6 +3,14 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	// GameUi.mItemButtons 순서와 같음(1: 시계)
+	public enum EItemType
+	{
+		Hammer,
+		BrokenClock,
+		Lightning
+	}
+
 	public static class EItemTypeInfo
 	{
 		private static readonly string[]						cNames;

@@ -4,6 +4,16 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	public enum EPotionType
+	{
+		None,
+		Potion1,
+		Potion2,
+		Potion3,
+		Potion4,
+		Potion5
+	}
+
 	public static class EPotionTypeInfo
 	{
 		private static readonly string[]						cNames;

@@ -3,6 +3,21 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	public enum EStageBackground
+	{
+		Green,
+		Boat,
+		Desert,
+		Ice,
+		Jungle,
+		DungeonGhost,
+		DungeonGiant,
+		DungeonZombie,
+		Gold1,
+		Gold2,
+		Gold3
+	}
+
 	public static class EStageBackgroundInfo
 	{
 		private static readonly string[]							cNames;

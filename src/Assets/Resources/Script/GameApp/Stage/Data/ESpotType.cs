@@ -3,6 +3,12 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
+	public enum ESpotType
+	{
+		Stage,
+		GateLock
+	}
+
 	public static class ESpotTypeInfo
 	{
 		private static readonly string[]						cNames;

@@ -101,7 +101,7 @@ namespace Dart.GameApp
 					foreach(Collider2D collider in colliders)
 					{
 						ActorBehaviour actor	= collider.GetComponent<ActorBehaviour>();
-						if(actor != null && actor.TeamType != ETeamType.Zalronix)
+						if(actor != null && actor.TeamType != ETeamType.TeamZalronix)
 						{
 							list.Add(actor);
 						}

@@ -29,7 +29,7 @@ namespace Dart.GameApp
             mBackgroundMusic.onValueChanged.AddListener(Music);
             mEffect.onValueChanged.AddListener(Effect);
             mMusic01.onValueChanged.AddListener(ChangeMusicType);
-            mMusic01.onValueChanged.AddListener(ChangeMusicType);
+            mMusic02.onValueChanged.AddListener(ChangeMusicType);
         }
 
 

@@ -1,4 +1,3 @@
-using AppframeworkForUnity;
 using UnityEngine;
 using UnityEngine.UI;
 using Dart.Utility;

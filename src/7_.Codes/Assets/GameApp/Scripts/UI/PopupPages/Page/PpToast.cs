@@ -26,7 +26,7 @@ namespace Dart.GameApp
         }
 
         // 물리이동 방지
-        public void OnPreviousKey()
+        public override void OnPreviousKey()
         {
         }
     }

@@ -1,0 +1,9 @@
+namespace Dart.GameApp
+{
+	public enum ETeamType
+	{
+		TeamZalronix,
+		TeamMonster,
+		TeamObstacle
+	}
+}
