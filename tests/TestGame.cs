@@ -23,6 +23,7 @@ namespace Dart.GameApp.Tests
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "dart-gameapp-tests-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+			UnityEngine.Random.InitState(7);
 			MainScene.Build();
 			cPlayer.Frames(2);
 		}
@@ -46,7 +47,10 @@ namespace Dart.GameApp.Tests
 				popup.OnHide(PopupPage.cCancel);
 				cPlayer.Frames(1);
 			}
-			if (!AppLogic.Instance.GetLobbyUiTransform().gameObject.activeSelf) AppLogic.Instance.GoLobby();
+			if (AppLogic.Instance.GetIntroUiTransform().gameObject.activeSelf || !AppLogic.Instance.GetLobbyUiTransform().gameObject.activeSelf)
+			{
+				AppLogic.Instance.GoLobby();
+			}
 			Time.timeScale = 1f;
 			cPlayer.Frames(2);
 			FrameDriver.Errors.Clear();
@@ -59,6 +63,42 @@ namespace Dart.GameApp.Tests
 		public static string Text(string parent, string name = "Text") =>
 			FrameDriver.Objects.Where(o => o.activeInHierarchy && o.name == name && o.transform.parent != null && o.transform.parent.name == parent)
 				.Select(o => o.GetComponent<UnityEngine.UI.Text>()).First(t => t != null).text;
+
+		/// <summary>Runs frames until the condition holds; false when it did not within the time.</summary>
+		public static bool WaitUntil(Func<bool> condition, float seconds = 30f)
+		{
+			for (int i = 0; i < seconds * FrameDriver.cFrameRate; i++)
+			{
+				if (condition()) return true;
+				cPlayer.Frame();
+			}
+			return condition();
+		}
+
+		/// <summary>From the lobby, spends a heart on stage 1 (or the given navigation order) and waits for the heroes' turn.</summary>
+		public static void StartStage(int navigationOrder = 0)
+		{
+			Lobby();
+			PlayerInfo.Instance.WriteHeart(AppLogic.cMaxFreeHeart);
+			Run("click ButtonGameStart");
+			if (navigationOrder != 0)
+			{
+				PlayerInfo.Instance.SetCurrentNavigationOrder(navigationOrder);
+				AppLogic.Instance.RestartGame();
+			}
+			Assert.True(WaitUntil(() => GameStatus.CheckStatus(EGameStatus.ZalronixTurn)));
+		}
+
+		public static ActorBehaviour Actor(EActorType type, int index = 0) => PlayingActor.GetActor(type, index);
+
+		/// <summary>Drags from the actor away from the target by the pull length and lets go: it flies at the target.</summary>
+		public static void Shoot(ActorBehaviour actor, Vector2 target, float pull = 118f)
+		{
+			Vector2 from = actor.transform.position;
+			cPlayer.Drag(from, from - (target - from).normalized * pull);
+		}
+
+		public static void Shoot(ActorBehaviour actor, ActorBehaviour target, float pull = 118f) => Shoot(actor, target.transform.position, pull);
 
 		public static Button Button(string name) => Player.Find<Button>(name, 0, b => true);
 	}

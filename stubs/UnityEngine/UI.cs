@@ -122,20 +122,10 @@ namespace UnityEngine.UI
 		public class ToggleEvent : UnityEvent<bool> { }
 
 		[SerializeField] private bool mIsOn;
-		private ToggleGroup mGroup;
+		[SerializeField] private ToggleGroup mGroup;
 
 		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-
-		public ToggleGroup group
-		{
-			get { return mGroup; }
-			set
-			{
-				mGroup?.mToggles.Remove(this);
-				mGroup = value;
-				mGroup?.mToggles.Add(this);
-			}
-		}
+		public ToggleGroup group { get { return mGroup; } set { mGroup = value; } }
 
 		public bool isOn
 		{
@@ -152,15 +142,14 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		internal readonly List<Toggle> mToggles = new List<Toggle>();
-
 		public bool allowSwitchOff { get; set; }
 
+		// 같은 묶음의 다른 토글을 끈다
 		internal void NotifyToggleOn(Toggle on)
 		{
-			foreach (Toggle t in mToggles.ToArray())
+			foreach (Toggle t in GetComponentsInChildren<Toggle>(true))
 			{
-				if (t != on) t.isOn = false;
+				if (t != on && t.group == this) t.isOn = false;
 			}
 		}
 	}

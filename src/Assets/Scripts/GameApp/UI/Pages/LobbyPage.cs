@@ -79,6 +79,7 @@ namespace Dart.GameApp
             GoogleAdmobImpl.Instance.HideBannerAd();
 
             mLobbyUi.OnHide();
+            AppLogic.Instance.RemoveRefreshPage(this);
             Dart.Utility.Miscellaneous.SetActive(AppLogic.Instance.GetLobbyUiTransform(), false);
         }
 
