@@ -28,7 +28,8 @@ namespace UnityEngine
 
 		public float mass { get { return mMass; } set { mMass = value; } }
 		public float drag { get { return mDrag; } set { mDrag = value; } }
-		public bool isKinematic { get { return mIsKinematic; } set { mIsKinematic = value; } }
+		// 키네마틱 몸체는 시뮬레이션이 움직이지 않는다
+		public bool isKinematic { get { return mIsKinematic; } set { mIsKinematic = value; if (value) mVelocity = Vector2.zero; } }
 		public CollisionDetectionMode2D collisionDetectionMode { get; set; }
 		public Vector2 velocity { get { return mVelocity; } set { mVelocity = value; WakeUp(); } }
 		public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
@@ -50,12 +51,10 @@ namespace UnityEngine
 
 		internal void Integrate(float dt)
 		{
-			if (mSleeping) return;
-			if (Dynamic)
-			{
-				mVelocity += mForce / mMass * dt;
-				mVelocity *= 1f / (1f + mDrag * dt);
-			}
+			mForce = Dynamic ? mForce : Vector2.zero;
+			if (mSleeping || !Dynamic) return;
+			mVelocity += mForce / mMass * dt;
+			mVelocity *= 1f / (1f + mDrag * dt);
 			mForce = Vector2.zero;
 			position += mVelocity * dt;
 			if (mVelocity.magnitude < cSleepSpeed)

@@ -18,6 +18,11 @@ namespace Dart.GameApp
 		{
 			base.ReadyForStage();
 
+			// 지난 스테이지의 얼음 이펙트는 스테이지와 함께 정리되었다
+			mIceEffect = null;
+			mFreezeCount = 0;
+			GetComponent<Rigidbody2D>().isKinematic = false;
+
 			ChangeHealth( this.Health );
 		}
 

@@ -1,0 +1,53 @@
+using UnityEngine;
+using Xunit;
+
+namespace Dart.GameApp.Tests
+{
+	/// <summary>A hero whose gauge is full fires its skill when launched, each as its behaviour says.</summary>
+	public class SkillTests
+	{
+		[Theory]
+		[InlineData(EActorType.Zalronix, -90f, 20f)]
+		[InlineData(EActorType.Uto, -90f, 20f)]
+		[InlineData(EActorType.Nora, 200f, 300f)]
+		[InlineData(EActorType.Jaymi, -140f, -110f)]
+		[InlineData(EActorType.Jjong, 200f, 300f)]
+		[InlineData(EActorType.Erai, -90f, 20f)]
+		[InlineData(EActorType.Bimpi, 200f, 300f)]
+		[InlineData(EActorType.Shoun, -90f, 20f)]
+		public void FullGaugeFiresTheHerosSkill(EActorType type, float thiefX, float thiefY)
+		{
+			TestGame.Lobby();
+			PlayerInfo.Instance.AddOwnActor(type);
+			EActorType mateType = type == EActorType.Uto ? EActorType.Zalronix : EActorType.Uto;
+			PlayerInfo.Instance.SetChoicedActors(new[] { type, mateType, type == EActorType.Nora ? EActorType.Zalronix : EActorType.Nora });
+			TestGame.StartStage();
+			ZalronixTeamBehaviour hero = TestGame.Actor(type) as ZalronixTeamBehaviour;
+			ZalronixTeamBehaviour mate = TestGame.Actor(mateType) as ZalronixTeamBehaviour;
+			MonsterBehaviour thief = TestGame.Actor(EActorType.Thief) as MonsterBehaviour;
+			thief.transform.position = new Vector3(thiefX, thiefY, 0f);
+			mate.SetCurrentHealth(100f);
+			mate.SetSkillAmount(0f);
+			hero.SetSkillAmount(hero.mFullSkillAmount);
+			float drag = hero.GetComponent<Rigidbody2D>().drag;
+
+			TestGame.Run("wait 2");
+			TestGame.Shoot(hero, hero.transform.position + Vector3.up * 100f, type == EActorType.Jaymi ? 60f : 40f);
+			Assert.True(hero.IsSkillWorkingTime());
+			Assert.True(TestGame.WaitUntil(() => GameStatus.IsMyTurn(ETeamType.TeamMonster)));
+
+			switch (type)
+			{
+				case EActorType.Zalronix: Assert.Equal(75f, thief.GetCurrentHealth()); break;
+				case EActorType.Uto: Assert.Equal(150f - 150f * 0.3f, thief.GetCurrentHealth(), 1); break;
+				case EActorType.Nora: Assert.Equal(mate.Health, mate.GetCurrentHealth()); break;
+				case EActorType.Jaymi: Assert.True(thief.IsIced()); break;
+				case EActorType.Jjong: Assert.True(0f < mate.GetSkillAmount()); break;
+				case EActorType.Erai: Assert.NotEqual(new Vector3(thiefX, thiefY, 0f), thief.transform.position); break;
+				case EActorType.Bimpi: Assert.Equal(drag * 1000f * 0.3f, hero.GetComponent<Rigidbody2D>().drag, 1); break;
+				case EActorType.Shoun: Assert.True(TestGame.WaitUntil(() => thief.GetCurrentHealth() < 150f, 5f)); break;
+			}
+			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));
+		}
+	}
+}
