@@ -45,6 +45,7 @@ namespace Dart.GameApp.Example
 
 			GameObject block = Child(root, "PopupBlock", typeof(Image));
 			block.AddComponent<BoxCollider2D>().isTrigger = true;
+			block.layer = 5;
 
 			AppLogic app = root.AddComponent<AppLogic>();
 			app.mZalronixTeamTextures = Blanks("face_");

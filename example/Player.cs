@@ -94,9 +94,9 @@ namespace Dart.GameApp.Example
 			Frames(2);
 		}
 
-		/// <summary>The index-th active control of that name, in hierarchy order.</summary>
+		/// <summary>The index-th active control of that name, counting from the one on top (the last in hierarchy order).</summary>
 		public static T Find<T>(string name, int index, Func<T, bool> usable) where T : Component =>
-			Active<T>().Where(c => c.name == name && usable(c)).Skip(index).FirstOrDefault();
+			Active<T>().Where(c => c.name == name && usable(c)).Reverse().Skip(index).FirstOrDefault();
 
 		static IEnumerable<T> Active<T>() where T : Component =>
 			FrameDriver.Objects.Where(go => go.transform.parent == null && go.activeInHierarchy)

@@ -17,11 +17,8 @@ namespace Dart.GameApp.Tests
 		[InlineData(EActorType.Shoun, -90f, 20f)]
 		public void FullGaugeFiresTheHerosSkill(EActorType type, float thiefX, float thiefY)
 		{
-			TestGame.Lobby();
-			PlayerInfo.Instance.AddOwnActor(type);
 			EActorType mateType = type == EActorType.Uto ? EActorType.Zalronix : EActorType.Uto;
-			PlayerInfo.Instance.SetChoicedActors(new[] { type, mateType, type == EActorType.Nora ? EActorType.Zalronix : EActorType.Nora });
-			TestGame.StartStage();
+			TestGame.StartStage(new[] { type, mateType, type == EActorType.Nora ? EActorType.Zalronix : EActorType.Nora });
 			ZalronixTeamBehaviour hero = TestGame.Actor(type) as ZalronixTeamBehaviour;
 			ZalronixTeamBehaviour mate = TestGame.Actor(mateType) as ZalronixTeamBehaviour;
 			MonsterBehaviour thief = TestGame.Actor(EActorType.Thief) as MonsterBehaviour;
@@ -30,6 +27,7 @@ namespace Dart.GameApp.Tests
 			mate.SetSkillAmount(0f);
 			hero.SetSkillAmount(hero.mFullSkillAmount);
 			float drag = hero.GetComponent<Rigidbody2D>().drag;
+			float energy = DataManager.ZalronixTeamInfo.GetActorSkill(type, 0);
 
 			TestGame.Run("wait 2");
 			TestGame.Shoot(hero, hero.transform.position + Vector3.up * 100f, type == EActorType.Jaymi ? 60f : 40f);
@@ -39,12 +37,12 @@ namespace Dart.GameApp.Tests
 			switch (type)
 			{
 				case EActorType.Zalronix: Assert.Equal(75f, thief.GetCurrentHealth()); break;
-				case EActorType.Uto: Assert.Equal(150f - 150f * 0.3f, thief.GetCurrentHealth(), 1); break;
+				case EActorType.Uto: Assert.Equal(150f - 150f * energy, thief.GetCurrentHealth(), 1); break;
 				case EActorType.Nora: Assert.Equal(mate.Health, mate.GetCurrentHealth()); break;
 				case EActorType.Jaymi: Assert.True(thief.IsIced()); break;
 				case EActorType.Jjong: Assert.True(0f < mate.GetSkillAmount()); break;
 				case EActorType.Erai: Assert.NotEqual(new Vector3(thiefX, thiefY, 0f), thief.transform.position); break;
-				case EActorType.Bimpi: Assert.Equal(drag * 1000f * 0.3f, hero.GetComponent<Rigidbody2D>().drag, 1); break;
+				case EActorType.Bimpi: Assert.Equal(drag * 1000f * energy, hero.GetComponent<Rigidbody2D>().drag, 1); break;
 				case EActorType.Shoun: Assert.True(TestGame.WaitUntil(() => thief.GetCurrentHealth() < 150f, 5f)); break;
 			}
 			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));

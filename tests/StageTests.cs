@@ -67,7 +67,7 @@ namespace Dart.GameApp.Tests
 			Assert.True(TestGame.WaitUntil(() => TestGame.Open<PpToast>()?.mText.text.StartsWith("모든 스테이지를 클리어했습니다.") == true));
 			Assert.True(TestGame.WaitUntil(() => AppLogic.Instance.GetLobbyUiTransform().gameObject.activeSelf));
 			Assert.Equal("2", PlayerInfo.Instance.GetLatelyHistories().mHistories[0].mStage);
-			Assert.Empty(FrameDriver.Errors);
+			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));
 		}
 
 		static void LoseStage()
@@ -82,7 +82,6 @@ namespace Dart.GameApp.Tests
 		public void LostStageOffersContinueThenGameOverAndKeepsExperienceAndRecord()
 		{
 			TestGame.StartStage();
-			PlayerInfo.Instance.ForceSetLevel(EActorType.Zalronix, 1);
 			int interstitials = InterstitialAd.Created.Sum(ad => ad.ShowRequests);
 			TestGame.Shoot(TestGame.Actor(EActorType.Zalronix), TestGame.Actor(EActorType.Thief));
 			Assert.True(TestGame.WaitUntil(() => Status(EGameStatus.ZalronixTurn)));

@@ -75,17 +75,22 @@ namespace Dart.GameApp.Tests
 			return condition();
 		}
 
-		/// <summary>From the lobby, spends a heart on stage 1 (or the given navigation order) and waits for the heroes' turn.</summary>
-		public static void StartStage(int navigationOrder = 0)
+		/// <summary>
+		/// From the lobby, with the team at level 1 (Zalronix, Uto, Nora unless given), spends a heart on stage 1
+		/// and waits for the heroes' turn.
+		/// </summary>
+		public static void StartStage(EActorType[] team = null)
 		{
 			Lobby();
+			team = team ?? new[] { EActorType.Zalronix, EActorType.Uto, EActorType.Nora };
+			PlayerInfo.Instance.SetChoicedActors(team);
+			foreach (EActorType hero in team)
+			{
+				PlayerInfo.Instance.ForceSetLevel(hero, 1);
+				PlayerInfo.Instance.SetCapacity(hero, 0);
+			}
 			PlayerInfo.Instance.WriteHeart(AppLogic.cMaxFreeHeart);
 			Run("click ButtonGameStart");
-			if (navigationOrder != 0)
-			{
-				PlayerInfo.Instance.SetCurrentNavigationOrder(navigationOrder);
-				AppLogic.Instance.RestartGame();
-			}
 			Assert.True(WaitUntil(() => GameStatus.CheckStatus(EGameStatus.ZalronixTurn)));
 		}
 

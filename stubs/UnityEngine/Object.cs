@@ -70,6 +70,7 @@ namespace UnityEngine
 		public Transform transform => mTransform;
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
 		public bool activeSelf => mActiveSelf;
 
 		public bool activeInHierarchy

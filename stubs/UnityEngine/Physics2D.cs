@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics (UnityEngine): plain, no more than the game calls. Bodies move by velocity each
 // fixed step with linear drag and come to rest; circle and box colliders that touch call OnCollisionEnter2D on both
 // objects and bounce; triggers call OnTriggerEnter2D/OnTriggerExit2D; queries answer from the live colliders.
+// Colliders on the UI layer (5) take part in queries only, as a layer collision matrix would have it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -122,6 +123,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		const float cRestitution = 0.8f;
+		const int cUiLayer = 5;
 		static readonly HashSet<(Collider2D, Collider2D)> sContacts = new HashSet<(Collider2D, Collider2D)>();
 		static readonly HashSet<(Collider2D, Collider2D)> sTriggers = new HashSet<(Collider2D, Collider2D)>();
 
@@ -141,7 +143,7 @@ namespace UnityEngine
 				if (body != null) body.Integrate(dt);
 			}
 
-			Collider2D[] colliders = Colliders.ToArray();
+			Collider2D[] colliders = Colliders.Where(c => c.gameObject.layer != cUiLayer).ToArray();
 			HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 			HashSet<(Collider2D, Collider2D)> triggering = new HashSet<(Collider2D, Collider2D)>();
 			List<Action> messages = new List<Action>();
