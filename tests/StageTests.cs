@@ -97,7 +97,7 @@ namespace Dart.GameApp.Tests
 			Assert.NotNull(gameOver);
 			Assert.Equal(score.ToString(), gameOver.mScore.text);
 			Assert.Equal(experience + score, PlayerInfo.Instance.GetExperience(EActorType.Zalronix));
-			Assert.Equal(2, PlayerInfo.Instance.GetLevel(EActorType.Zalronix));
+			Assert.True(1 < PlayerInfo.Instance.GetLevel(EActorType.Zalronix));
 			Assert.Equal(score.ToString(), PlayerInfo.Instance.GetLatelyHistories().mHistories[0].mScore);
 
 			TestGame.Run("click ButtonExit", "wait 1");

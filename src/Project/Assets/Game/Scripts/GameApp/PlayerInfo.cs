@@ -298,30 +298,11 @@ namespace Dart.GameApp
 			return mLevels[(int)type];
 		}
 		
-		// 레벨 강제 설정 : 경험치가 그 레벨 범위를 벗어나면 범위 안으로 맞춘다.
+		// 레벨 강제 설정 (영웅 상세, 디버그 화면)
 		public		void	ForceSetLevel(EActorType type, int level)
 		{
-			int		exp			= mExperiences[(int)type];
-			int		minExp		= DataManager.ZalronixTeamInfo.GetExpAtLevel(level);
-			
-			if (exp < minExp)
-			{
-				exp	= minExp;
-			}
-			else if (level < mMaxLevel)
-			{
-				int		nextExp		= DataManager.ZalronixTeamInfo.GetExpAtLevel(level + 1);
-				
-				if (nextExp <= exp)
-				{
-					exp	= Math.Max(minExp, nextExp - 1);
-				}
-			}
-			
-			mLevels[(int)type]		= level;
-			mExperiences[(int)type]	= exp;
-			WriteString(cKeyLevels, JoinInts(mLevels), false);
-			WriteString(cKeyExperiences, JoinInts(mExperiences));
+			mLevels[(int)type]	= level;
+			WriteString(cKeyLevels, JoinInts(mLevels));
 		}
 		
 		public		void	IncreaseLevel(EActorType type)

@@ -5,7 +5,7 @@ namespace Dart.GameApp
 	
 	/// <summary>
 	/// 인앱 결제 상품을 준비한다. (ProductSpecManager의 상품 목록)
-	/// 스토어에 연결하지 않으므로 결제는 하지 않고, 상품 ID와 화면에 보일 가격만 정해 둔다.
+	/// 스토어에 연결하지 않으므로 결제는 하지 않고, 화면에 보일 가격만 정해 둔다.
 	/// </summary>
 	public static class PurchaseManager
 	{
@@ -13,27 +13,14 @@ namespace Dart.GameApp
 		// HACK : Money와 같이, UI폰트에 원화 기호가 없어 원화 기호 자리에 \ 를 쓴다.
 		private		const		string								cLocalCurrency		= "\\";
 		
-		// 상품 ID -> 상품
-		private		static		readonly	Dictionary<string, ProductSpec>	cProducts			= new Dictionary<string, ProductSpec>();
-		
-		
 		public static void	InitializePurchaseManager()
 		{
-			if (0 < cProducts.Count)
-			{
-				return;
-			}
-			
 			List<ProductSpec>	specs	= ProductSpecManager.GetSpecs();
 			
+			// 스토어에서 받은 현지 통화 가격이 없으니 원화 가격을 보여준다. (예: \1,000)
 			for (int i = 0; i < specs.Count; i++)
 			{
-				ProductSpec		spec	= specs[i];
-				
-				cProducts.Add(spec.mProductId, spec);
-				
-				// 스토어에서 받은 현지 통화 가격이 없으니 원화 가격을 보여준다. (예: \1,000)
-				spec.SetUiPrice(FormatLocalPrice(spec.mPrice));
+				specs[i].SetUiPrice(FormatLocalPrice(specs[i].mPrice));
 			}
 		}
 		
