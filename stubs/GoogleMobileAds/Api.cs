@@ -10,7 +10,7 @@ namespace GoogleMobileAds.Api
 {
 	public class AdRequest
 	{
-		public readonly List<string> mTestDevices;
+		private readonly List<string> mTestDevices;
 
 		AdRequest(List<string> testDevices) { mTestDevices = testDevices; }
 
@@ -51,19 +51,16 @@ namespace GoogleMobileAds.Api
 		/// <summary>Every banner made, so a test can see whether it is shown.</summary>
 		public static readonly List<BannerView> Created = new List<BannerView>();
 
-		public readonly string mAdUnitId;
 		public bool IsShown { get; private set; }
-		public int LoadCount { get; private set; }
 
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position)
 		{
-			mAdUnitId = adUnitId;
 			Created.Add(this);
 		}
 
-		public void LoadAd(AdRequest request) { LoadCount++; }
+		public void LoadAd(AdRequest request) { }
 		public void Show() { IsShown = true; }
 		public void Hide() { IsShown = false; }
 		public void Destroy() { IsShown = false; }
@@ -75,7 +72,6 @@ namespace GoogleMobileAds.Api
 		public static readonly List<InterstitialAd> Created = new List<InterstitialAd>();
 
 		private bool mLoaded;
-		public int LoadCount { get; private set; }
 		public int ShowRequests { get; private set; }
 
 		public event EventHandler<EventArgs> OnAdLoaded;
@@ -86,7 +82,7 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId) { Created.Add(this); }
 
-		public void LoadAd(AdRequest request) { LoadCount++; }
+		public void LoadAd(AdRequest request) { }
 		public bool IsLoaded() => mLoaded;
 
 		public void Show()
@@ -114,7 +110,6 @@ namespace GoogleMobileAds.Api
 		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
 		private bool mLoaded;
-		public int LoadCount { get; private set; }
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -124,7 +119,7 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<Reward> OnAdRewarded;
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-		public void LoadAd(AdRequest request, string adUnitId) { LoadCount++; }
+		public void LoadAd(AdRequest request, string adUnitId) { }
 		public bool IsLoaded() => mLoaded;
 
 		// 보고 나면 보상, 닫힘 순서

@@ -13,19 +13,6 @@ public class tk2dBaseSprite : MonoBehaviour
 	public Color color { get { return mColor; } set { mColor = value; } }
 	public int spriteId { get { return mSpriteId; } set { mSpriteId = value; } }
 
-	/// <summary>The name the current sprite id was given for (stand-in only: there is no atlas).</summary>
-	public string CurrentSpriteName
-	{
-		get
-		{
-			foreach (KeyValuePair<string, int> pair in cSpriteIds)
-			{
-				if (pair.Value == mSpriteId) return pair.Key;
-			}
-			return null;
-		}
-	}
-
 	public int GetSpriteIdByName(string name)
 	{
 		if (!cSpriteIds.TryGetValue(name, out int id))

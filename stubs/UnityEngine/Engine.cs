@@ -288,14 +288,6 @@ namespace UnityEngine
 			sCoroutines.Remove(co);
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine co in sCoroutines.ToArray())
-			{
-				if (co.mOwner == owner && co.mRoutine == routine) StopCoroutine(owner, co);
-			}
-		}
-
 		internal static void StopAllCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in sCoroutines.ToArray())
@@ -384,9 +376,6 @@ namespace UnityEngine
 			for (int i = 0; i < count && !QuitRequested; i++) Engine.Step();
 		}
 
-		/// <summary>Runs the frames of this many real (unscaled) seconds.</summary>
-		public static void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * cFrameRate - 1e-4));
-
 		public static void KeyDown(KeyCode key) => Input.Queue(() => Input.PressKey(key, true));
 		public static void KeyUp(KeyCode key) => Input.Queue(() => Input.PressKey(key, false));
 
@@ -431,20 +420,14 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None,
-		Backspace,
-		Tab,
-		Return,
 		Escape,
-		Space,
-		Mouse0
+		Space
 	}
 
 	public static class Input
 	{
 		static readonly List<Action> sQueue = new List<Action>();
-		static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> sUp = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> sHeld = new HashSet<KeyCode>();
 		static bool sMouseDown;
 		static bool sMouseUp;
 		static bool sMouseHeld;
@@ -452,9 +435,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount => 0;
 
-		public static bool GetKeyDown(KeyCode key) => sDown.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => sUp.Contains(key);
-		public static bool GetKey(KeyCode key) => sHeld.Contains(key);
 		public static bool GetMouseButtonDown(int button) => button == 0 && sMouseDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && sMouseUp;
 		public static bool GetMouseButton(int button) => button == 0 && sMouseHeld;
@@ -463,8 +444,7 @@ namespace UnityEngine
 
 		internal static void PressKey(KeyCode key, bool down)
 		{
-			if (down) { sDown.Add(key); sHeld.Add(key); }
-			else { sUp.Add(key); sHeld.Remove(key); }
+			if (!down) sUp.Add(key);
 		}
 
 		internal static void Pointer(Vector2 screen, bool down, bool up)
@@ -483,7 +463,6 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			sDown.Clear();
 			sUp.Clear();
 			sMouseDown = sMouseUp = false;
 		}

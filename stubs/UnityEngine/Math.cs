@@ -224,8 +224,6 @@ namespace UnityEngine
 		public Vector3 size;
 
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-
-		public Vector3 extents => size * 0.5f;
 	}
 
 	public static class Mathf
@@ -243,14 +241,11 @@ namespace UnityEngine
 		public static float Sqrt(float v) => (float)Math.Sqrt(v);
 		public static float Sin(float v) => (float)Math.Sin(v);
 		public static float Cos(float v) => (float)Math.Cos(v);
-		public static float Pow(float v, float p) => (float)Math.Pow(v, p);
 		public static float Clamp(float v, float min, float max) => v < min ? min : (v > max ? max : v);
 		public static int Clamp(int v, int min, int max) => v < min ? min : (v > max ? max : v);
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static int RoundToInt(float v) => (int)Math.Round(v, MidpointRounding.ToEven);
-		public static int FloorToInt(float v) => (int)Math.Floor(v);
-		public static bool Approximately(float a, float b) => Math.Abs(a - b) < 1e-6f * Math.Max(1f, Math.Max(Math.Abs(a), Math.Abs(b)));
 	}
 
 	public static class Random

@@ -20,8 +20,6 @@ namespace UnityEngine
 
 		internal Object CloneAsset() => (Object)MemberwiseClone();
 
-		public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-
 		public override string ToString() => name + " (" + GetType().Name + ")";
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => base.GetHashCode();
@@ -224,10 +222,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine);
-		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
 		public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -261,7 +256,6 @@ namespace UnityEngine
 		internal enum EWait { None, Frame, Seconds, Fixed, EndOfFrame, Routine }
 
 		internal readonly MonoBehaviour mOwner;
-		internal readonly IEnumerator mRoutine;
 		internal readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
 		internal bool mDone;
 		internal EWait mWait;
@@ -272,7 +266,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			mOwner = owner;
-			mRoutine = routine;
 			mStack.Push(routine);
 		}
 	}

@@ -45,7 +45,6 @@ namespace UnityEngine
 		public void Sleep() { mSleeping = true; mVelocity = Vector2.zero; mForce = Vector2.zero; }
 		public void WakeUp() { mSleeping = false; mSlowTime = 0f; }
 		public bool IsSleeping() => mSleeping;
-		public bool IsAwake() => !mSleeping;
 
 		internal bool Dynamic => !mIsKinematic;
 		internal float InverseMass => Dynamic && mMass > 0f ? 1f / mMass : 0f;
@@ -101,7 +100,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
 		public Rigidbody2D rigidbody { get; internal set; }
 		public Vector2 relativeVelocity { get; internal set; }
 		public Transform transform => gameObject.transform;
@@ -177,8 +175,8 @@ namespace UnityEngine
 					Resolve(ra, rb, normal, depth);
 					if (!sContacts.Contains(pair))
 					{
-						Collision2D forA = new Collision2D { gameObject = b.gameObject, collider = b, otherCollider = a, rigidbody = rb, relativeVelocity = vb - va };
-						Collision2D forB = new Collision2D { gameObject = a.gameObject, collider = a, otherCollider = b, rigidbody = ra, relativeVelocity = va - vb };
+						Collision2D forA = new Collision2D { gameObject = b.gameObject, collider = b, rigidbody = rb, relativeVelocity = vb - va };
+						Collision2D forB = new Collision2D { gameObject = a.gameObject, collider = a, rigidbody = ra, relativeVelocity = va - vb };
 						messages.Add(() => Engine.Broadcast(a.gameObject, "OnCollisionEnter2D", forA));
 						messages.Add(() => Engine.Broadcast(b.gameObject, "OnCollisionEnter2D", forB));
 					}

@@ -49,7 +49,6 @@ namespace UnityEngine
 
 		public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
 		public Material sharedMaterial { get { return mMaterial; } set { mMaterial = value; } }
-		public Material material { get { return mMaterial; } set { mMaterial = value; } }
 	}
 
 	public sealed class SpriteRenderer : Renderer
@@ -85,16 +84,12 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public float volume { get; set; } = 1f;
 		public bool isPlaying => mPlaying && (loop || clip == null || Time.time - mStarted < clip.length);
-		/// <summary>The last clip started with PlayOneShot (stand-in only: nothing is heard here).</summary>
-		public AudioClip lastOneShot { get; private set; }
 		private float mStarted;
 
 		public void Play() { mPlaying = true; mStarted = Time.time; }
 		public void Stop() { mPlaying = false; }
-		public void Pause() { mPlaying = false; }
-		public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+		public void PlayOneShot(AudioClip oneShot) { }
 	}
 
 	public sealed class Camera : Behaviour
@@ -112,7 +107,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 
 		float UnitsPerPixel => 2f * orthographicSize / Screen.height;
@@ -159,7 +153,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 
 		public static void LogError(object message)
 		{

@@ -46,12 +46,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return mLocalRotation.eulerAngles; }
-			set { mLocalRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale => mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale);
 
 		public Vector3 up
@@ -123,8 +117,6 @@ namespace UnityEngine
 			return current;
 		}
 
-		public int GetSiblingIndex() => mParent == null ? 0 : mParent.mChildren.IndexOf(this);
-
 		public void SetSiblingIndex(int index)
 		{
 			if (mParent == null) return;
@@ -133,7 +125,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
 	}
 
 	public sealed class RectTransform : Transform

@@ -62,7 +62,6 @@ namespace UnityEngine.UI
 		[SerializeField] private int mFontSize = 24;
 
 		public string text { get { return mText; } set { mText = value ?? string.Empty; } }
-		public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
 
 		// 글자 크기로 어림한 크기
 		public float preferredWidth
@@ -142,8 +141,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		public bool allowSwitchOff { get; set; }
-
 		// 같은 묶음의 다른 토글을 끈다
 		internal void NotifyToggleOn(Toggle on)
 		{
@@ -164,9 +161,6 @@ namespace UnityEngine.UI
 		[SerializeField] private float mValue;
 
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-		public float minValue { get { return mMinValue; } set { mMinValue = value; } }
-		public float maxValue { get { return mMaxValue; } set { mMaxValue = value; } }
-		public bool wholeNumbers { get { return mWholeNumbers; } set { mWholeNumbers = value; } }
 
 		public float value
 		{
@@ -182,8 +176,5 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class ScrollRect : UIBehaviour
-	{
-		public RectTransform content { get; set; }
-	}
+	public class ScrollRect : UIBehaviour { }
 }
