@@ -147,18 +147,13 @@ namespace Dart.GameApp
 
 		public ActorBehaviour GetActor(EActorType type)
 		{
-			ActorBehaviour actor;
-			Stack<ActorBehaviour> stack = GetStack(mActors, type);
-			if (0 < stack.Count)
+			ActorBehaviour actor = Take(mActors, type, () =>
 			{
-				actor = stack.Pop();
-			}
-			else
-			{
-				actor = Prefab.LoadActor(type);
-				actor.GoPool();
-				actor.Constructor();
-			}
+				ActorBehaviour loaded = Prefab.LoadActor(type);
+				loaded.GoPool();
+				loaded.Constructor();
+				return loaded;
+			});
 
 			actor.ReadyForStage();
 			return actor;
@@ -166,12 +161,7 @@ namespace Dart.GameApp
 
 		public void ReturnActor(ActorBehaviour actor)
 		{
-			Stack<ActorBehaviour> stack = GetStack(mActors, actor.ActorType);
-			if (!stack.Contains(actor))
-			{
-				actor.GoPool();
-				stack.Push(actor);
-			}
+			Put(mActors, actor.ActorType, actor);
 		}
 
 		#endregion
@@ -180,8 +170,7 @@ namespace Dart.GameApp
 
 		public EffectBehaviour GetEffect(EEffectType type)
 		{
-			Stack<EffectBehaviour> stack = GetStack(mEffects, type);
-			return 0 < stack.Count ? stack.Pop() : LoadEffect(type);
+			return Take(mEffects, type, () => LoadEffect(type));
 		}
 
 		private EffectBehaviour LoadEffect(EEffectType type)
@@ -195,12 +184,7 @@ namespace Dart.GameApp
 
 		public void ReturnEffect(EffectBehaviour effect)
 		{
-			Stack<EffectBehaviour> stack = GetStack(mEffects, effect.GetEffectType());
-			if (!stack.Contains(effect))
-			{
-				effect.GoPool();
-				stack.Push(effect);
-			}
+			Put(mEffects, effect.GetEffectType(), effect);
 		}
 
 		#endregion
@@ -209,18 +193,12 @@ namespace Dart.GameApp
 
 		public SkillGhostBehaviour GetGhost(EActorType type)
 		{
-			SkillGhostBehaviour ghost;
-			Stack<SkillGhostBehaviour> stack = GetStack(mGhosts, type);
-			if (0 < stack.Count)
-			{
-				ghost = stack.Pop();
-			}
-			else
+			SkillGhostBehaviour ghost = Take(mGhosts, type, () =>
 			{
 				GameObject obj = Prefab.LoadResource(Prefab.cPrefabDir, "Ghost", EActorTypeInfo.GetName(type)) as GameObject;
-				ghost = obj.GetComponent<SkillGhostBehaviour>();
 				mGhostTypes.Add(obj, type);
-			}
+				return obj.GetComponent<SkillGhostBehaviour>();
+			});
 
 			ghost.GoPool();
 			return ghost;
@@ -228,8 +206,7 @@ namespace Dart.GameApp
 
 		public void ReturnGhost(GameObject ghost)
 		{
-			ghost.GoPool();
-			GetStack(mGhosts, mGhostTypes[ghost]).Push(ghost.GetComponent<SkillGhostBehaviour>());
+			Put(mGhosts, mGhostTypes[ghost], ghost.GetComponent<SkillGhostBehaviour>());
 		}
 
 		#endregion
@@ -238,13 +215,7 @@ namespace Dart.GameApp
 
 		public Texture GetMapTexture(int mapIndex)
 		{
-			Stack<Texture> stack = GetStack(mMapTextures, mapIndex);
-			if (0 < stack.Count)
-			{
-				return stack.Pop();
-			}
-
-			return Prefab.LoadResource(Prefab.cTextureDir, Prefab.cMapDir, "map_" + mapIndex) as Texture;
+			return Take(mMapTextures, mapIndex, () => Prefab.LoadResource(Prefab.cTextureDir, Prefab.cMapDir, "map_" + mapIndex) as Texture);
 		}
 
 		public void ReturnMapTexture(int mapIndex, Texture texture)
@@ -267,6 +238,24 @@ namespace Dart.GameApp
 			}
 
 			return owner;
+		}
+
+		// 보관된 것을 꺼내고, 없으면 새로 읽는다
+		private static T Take<TKey, T>(Dictionary<TKey, Stack<T>> pool, TKey key, Func<T> load)
+		{
+			Stack<T> stack = GetStack(pool, key);
+			return 0 < stack.Count ? stack.Pop() : load();
+		}
+
+		// 보관소에 되돌린다 (이미 있으면 그대로)
+		private static void Put<TKey, T>(Dictionary<TKey, Stack<T>> pool, TKey key, T item) where T : Component
+		{
+			Stack<T> stack = GetStack(pool, key);
+			if (!stack.Contains(item))
+			{
+				item.GoPool();
+				stack.Push(item);
+			}
 		}
 
 		private static Stack<T> GetStack<TKey, T>(Dictionary<TKey, Stack<T>> pool, TKey key)
