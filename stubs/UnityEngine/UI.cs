@@ -151,6 +151,7 @@ namespace UnityEngine.UI
 		}
 	}
 
+#pragma warning disable CS0649 // the range comes from prefab values
 	public class Slider : Selectable
 	{
 		public class SliderEvent : UnityEvent<float> { }
@@ -175,6 +176,8 @@ namespace UnityEngine.UI
 			}
 		}
 	}
+
+#pragma warning restore CS0649
 
 	public class ScrollRect : UIBehaviour { }
 }
