@@ -203,6 +203,7 @@ namespace Dart.GameApp.Tests
 			Assert.Equal(": 900000", TestGame.Text("PpRecord(Clone)", "BestHighScore"));
 			Assert.Equal(": 900000", TestGame.Text("PpRecord(Clone)", "TodayHighScore"));
 			Assert.Equal(": 340", TestGame.Text("PpRecord(Clone)", "Lately3Scores0"));
+			Assert.Equal(3, PlayerInfo.Instance.GetLatelyHistories().mHistories.Count);
 			Assert.NotNull(record);
 		}
 
