@@ -2,7 +2,6 @@ namespace Dart.Utility
 {
 	using UnityEngine;
 	
-	using System.Collections.Generic;
 	
 	/// <summary>
 	/// 배경 음악과 효과음을 재생한다.
@@ -18,7 +17,6 @@ namespace Dart.Utility
 		private		readonly	MonoBehaviour					mOwner;
 		private		readonly	AudioSource						mMusicSource;		// 배경 음악 (반복 재생)
 		private		readonly	AudioSource						mSoundSource;		// 효과음
-		private		readonly	Dictionary<string, AudioClip>	mClips				= new Dictionary<string, AudioClip>();
 		
 		private		EMusicType									mMusicType			= EMusicType.M01;
 		private		bool										mPlayingGameMusic;	// 지금 틀어 둔 음악이 게임 음악인가
@@ -170,18 +168,10 @@ namespace Dart.Utility
 		#endregion Sound
 		
 		
-		// Resources/Sound/<name> 을 한 번만 읽어 둔다.
+		// Resources/Sound/<name> (Resources가 읽은 것을 기억해 둔다)
 		private AudioClip	LoadClip(string name)
 		{
-			AudioClip	clip;
-			
-			if (!mClips.TryGetValue(name, out clip) || clip == null)
-			{
-				clip			= Resources.Load<AudioClip>(cSoundFolder + name);
-				mClips[name]	= clip;
-			}
-			
-			return clip;
+			return Resources.Load<AudioClip>(cSoundFolder + name);
 		}
 	}
 }
