@@ -2,7 +2,6 @@ namespace Dart.Utility
 {
 	using UnityEngine;
 	
-	
 	/// <summary>
 	/// 배경 음악과 효과음을 재생한다.
 	/// 소리는 owner의 GameObject에 붙인 AudioSource 두 개(음악용, 효과음용)로 낸다.
