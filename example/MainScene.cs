@@ -5,7 +5,7 @@ namespace Dart.GameApp.Example
 {
 	/// <summary>
 	/// The Unity player's part: builds in code the objects the main scene holds and nothing loads by path,
-	/// then activates them so that AppLogic wakes first. Everything else fills itself as DESIGN.md says.
+	/// then activates them so that AppLogic wakes first. The stand-in engine fills the rest (serialized fields, prefabs from Resources).
 	/// </summary>
 	public static class MainScene
 	{

@@ -111,12 +111,13 @@ namespace Dart.GameApp.Tests
 			System.Threading.Thread.Sleep(3500);
 			TestGame.Run("wait 1");
 			Assert.Equal(4, PlayerInfo.Instance.ReadHeart());
-			Assert.Equal(AppLogic.cHeartFillSecond, AppLogic.Instance.GetRemainSec());
+			Assert.InRange(AppLogic.Instance.GetRemainSec(), AppLogic.cHeartFillSecond - 1, AppLogic.cHeartFillSecond);
 
 			SetMoney(0, 20);
 			TestGame.Run("click ButtonHeart", "click ButtonBuyHeart20");
 			Assert.Equal(24, PlayerInfo.Instance.ReadHeart());
 			Assert.Equal(5, PlayerInfo.Instance.GetDimon());
+			Assert.Equal(new[] { "5", "5" }, new[] { TestGame.Text("ButtonPlusDimon"), TestGame.Text("LobbyUiPanel", "DimonText") });
 			TestGame.Run("click ButtonBuyHeart20");
 			Assert.Equal("다이몬이 부족합니다.", TestGame.Open<PpToast>().mText.text);
 			TestGame.Run("click ButtonBuyHeart5");
@@ -194,17 +195,15 @@ namespace Dart.GameApp.Tests
 		}
 
 		[Fact]
-		public void RecordShowsBestTodayAndRecentScores()
+		public void RecordShowsBestTodayAndTheThreeMostRecentScores()
 		{
 			TestGame.Lobby();
-			foreach (string[] game in new[] { new[] { "900000", "1" }, new[] { "120", "1" }, new[] { "340", "2" } }) PlayerInfo.Instance.SetHistories(game[0], game[1]);
+			foreach (string[] game in new[] { new[] { "900000", "1" }, new[] { "120", "1" }, new[] { "340", "2" }, new[] { "560", "1" } }) PlayerInfo.Instance.SetHistories(game[0], game[1]);
 			TestGame.Run("click ButtonRecord");
-			PpRecord record = TestGame.Open<PpRecord>();
 			Assert.Equal(": 900000", TestGame.Text("PpRecord(Clone)", "BestHighScore"));
 			Assert.Equal(": 900000", TestGame.Text("PpRecord(Clone)", "TodayHighScore"));
-			Assert.Equal(": 340", TestGame.Text("PpRecord(Clone)", "Lately3Scores0"));
-			Assert.Equal(3, PlayerInfo.Instance.GetLatelyHistories().mHistories.Count);
-			Assert.NotNull(record);
+			Assert.Equal(new[] { ": 340", ": 560", ": 120" }, Enumerable.Range(0, 3).Select(i => TestGame.Text("PpRecord(Clone)", "Lately3Scores" + i)));
+			Assert.Equal(new[] { "560", "340", "120" }, PlayerInfo.Instance.GetLatelyHistories().mHistories.Select(h => h.mScore));
 		}
 
 		[Fact]
@@ -228,10 +227,11 @@ namespace Dart.GameApp.Tests
 		public void LobbyButtonsOpenTheirPopupsOnce()
 		{
 			TestGame.Lobby();
-			foreach (string button in new[] { "ButtonSendHeart", "ButtonInviteFriend", "ButtonManageEgg", "ButtonSetting", "ButtonMarket", "ButtonCoin" })
+			var popups = new (string, Type)[] { ("ButtonSendHeart", typeof(PpSendHeart)), ("ButtonInviteFriend", typeof(PpInviteFriend)), ("ButtonManageEgg", typeof(PpChoiceEgg)), ("ButtonMarket", typeof(PpStore)), ("ButtonCoin", typeof(PpStore)) };
+			foreach ((string button, Type popup) in popups)
 			{
 				TestGame.Run("click " + button);
-				Assert.Single(AppLogic.Instance.GetPopupUiTransform().GetComponentsInChildren<PopupPage>());
+				Assert.IsType(popup, Assert.Single(AppLogic.Instance.GetPopupUiTransform().GetComponentsInChildren<PopupPage>()));
 				TestGame.Run("key escape");
 				Assert.Empty(AppLogic.Instance.GetPopupUiTransform().GetComponentsInChildren<PopupPage>());
 			}

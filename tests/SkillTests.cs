@@ -25,6 +25,8 @@ namespace Dart.GameApp.Tests
 			thief.transform.position = new Vector3(thiefX, thiefY, 0f);
 			mate.SetCurrentHealth(100f);
 			mate.SetSkillAmount(0f);
+			if (type == EActorType.Erai) mate.transform.position = new Vector3(-250f, -40f, 0f);
+			Vector3 mateStart = mate.transform.position;
 			hero.SetSkillAmount(hero.mFullSkillAmount);
 			float drag = hero.GetComponent<Rigidbody2D>().drag;
 			float energy = DataManager.ZalronixTeamInfo.GetActorSkill(type, 0);
@@ -40,8 +42,11 @@ namespace Dart.GameApp.Tests
 				case EActorType.Uto: Assert.Equal(150f - 150f * energy, thief.GetCurrentHealth(), 1); break;
 				case EActorType.Nora: Assert.Equal(mate.Health, mate.GetCurrentHealth()); break;
 				case EActorType.Jaymi: Assert.True(thief.IsIced()); break;
-				case EActorType.Jjong: Assert.True(0f < mate.GetSkillAmount()); break;
-				case EActorType.Erai: Assert.NotEqual(new Vector3(thiefX, thiefY, 0f), thief.transform.position); break;
+				case EActorType.Jjong: Assert.Equal(mate.mFullSkillAmount * 0.4f, mate.GetSkillAmount(), 1); break;
+				case EActorType.Erai:
+					Assert.NotEqual(mateStart, mate.transform.position);
+					Assert.Equal(new Vector3(thiefX, thiefY, 0f), thief.transform.position);
+					break;
 				case EActorType.Bimpi: Assert.Equal(drag * 1000f * energy, hero.GetComponent<Rigidbody2D>().drag, 1); break;
 				case EActorType.Shoun: Assert.True(TestGame.WaitUntil(() => thief.GetCurrentHealth() < 150f, 5f)); break;
 			}

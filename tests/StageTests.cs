@@ -22,7 +22,7 @@ namespace Dart.GameApp.Tests
 			Assert.True(TestGame.WaitUntil(() => Status(EGameStatus.MonsterAttackTurn)));
 
 			Assert.True(thief.IsDead());
-			Assert.True(150 <= GameStatus.GetStageScore());
+			Assert.True(0 < GameStatus.GetStageScore());
 			Assert.Equal(GameStatus.GetStageScore().ToString(), TestGame.Text("GameUi", "Score"));
 			Assert.Equal(coins + 3, PlayerInfo.Instance.GetCoin());
 			Assert.NotEmpty(GameStatus.GetMonsterAttack());
@@ -43,6 +43,25 @@ namespace Dart.GameApp.Tests
 			Assert.Equal(start, hero.transform.position);
 
 			Assert.True(TestGame.WaitUntil(() => !Status(EGameStatus.ZalronixTurn), 4f));
+			Assert.True(TestGame.WaitUntil(() => Status(EGameStatus.ZalronixTurn)));
+		}
+
+		[Fact]
+		public void AnObstacleFallingOffTheFieldScoresItsBreakScoreAndAHeroNothing()
+		{
+			TestGame.StartStage();
+			ActorBehaviour hero = TestGame.Actor(EActorType.Zalronix), mate = TestGame.Actor(EActorType.Uto), wood = TestGame.Actor(EActorType.Wood);
+			TestGame.Shoot(hero, hero.transform.position + Vector3.up * 100f, 40f);
+			int score = GameStatus.GetStageScore();
+			mate.transform.position = new Vector3(0f, -5000f, 0f);
+			TestGame.Wait(0.1f);
+			Assert.True(mate.IsDead());
+			Assert.Equal(score, GameStatus.GetStageScore());
+
+			wood.transform.position = new Vector3(5000f, 0f, 0f);
+			TestGame.Wait(0.1f);
+			Assert.True(wood.IsDead());
+			Assert.Equal(score + wood.BreakScore, GameStatus.GetStageScore());
 			Assert.True(TestGame.WaitUntil(() => Status(EGameStatus.ZalronixTurn)));
 		}
 

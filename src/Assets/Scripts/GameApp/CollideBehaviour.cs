@@ -32,7 +32,7 @@ namespace Dart.GameApp
             var newPos = pos - new Vector3(0, 0, 30);
             EffectManager.ShowEffect(EEffectType.CharacterDieExplosion, transform.parent, newPos);
 
-            if (GameStatus.IsZalronixAttack() && TeamType != ETeamType.TeamZalronix)
+            if (GameStatus.IsZalronixAttack() && TeamType != ETeamType.TeamMonster)
             {
                 CollisionScoreProxy.SendScore(BreakScore, newPos);
             }

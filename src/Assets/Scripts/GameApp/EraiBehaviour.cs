@@ -58,7 +58,7 @@ namespace Dart.GameApp
                         var target = t.GetComponent<ActorBehaviour>();
                         if (target != null)
                         {
-                            if (target.TeamType != ETeamType.TeamZalronix)
+                            if (target.TeamType != ETeamType.TeamMonster)
                                 target.CheckExplosionForce(25000f, position, 150f + gap);
                         }
                     }

@@ -128,6 +128,7 @@ namespace Dart.GameApp
         {
             UpdateNumbers();
             UpdateEggs();
+            mLobbyUi.OnRefresh();
         }
 
         private void UpdateNumbers()
