@@ -41,10 +41,5 @@ namespace Dart.GameApp
 		{
 			component.gameObject.GoGameArea();
 		}
-
-		public static void GoInvisiblePosition(this Component component)
-		{
-			component.gameObject.GoInvisiblePosition();
-		}
 	}
 }

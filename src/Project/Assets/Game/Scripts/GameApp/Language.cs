@@ -49,7 +49,6 @@ namespace Dart.GameApp
 		private		const		int				cSkillDesc				= 3;
 		
 		// 지금 쓰는 글 묶음
-		private		static		string							sLanguage;
 		private		static		Dictionary<string, string>		sWords;
 		private		static		string[,]						sActors;
 		private		static		string							sDetailInfo;
@@ -61,8 +60,6 @@ namespace Dart.GameApp
 		/// </summary>
 		public static void	MakeLanguagePack(string language)
 		{
-			sLanguage		= language;
-			
 			sWords			= new Dictionary<string, string>();
 			for (int i = 0; i < cKoreanWords.GetLength(0); i++)
 			{
@@ -73,29 +70,9 @@ namespace Dart.GameApp
 			sDetailInfo		= cKoreanDetailInfo;
 		}
 		
-		// MakeLanguagePack 전에 불려도 글이 나오게 한다.
-		private static void	CheckLanguagePack()
-		{
-			if (sWords == null)
-			{
-				MakeLanguagePack(sLanguage);
-			}
-		}
-		
-		/// <summary>
-		/// 키에 맞는 낱말. 없는 키면 키를 그대로 돌려준다. (빠진 글이 화면에서 보이게)
-		/// </summary>
 		public static string	GetWord(string key)
 		{
-			CheckLanguagePack();
-			
-			string	word;
-			if (sWords.TryGetValue(key, out word))
-			{
-				return word;
-			}
-			
-			return key;
+			return sWords[key];
 		}
 		
 		public static string	GetActorName(EActorType type)
@@ -135,24 +112,13 @@ namespace Dart.GameApp
 		
 		public static string	GetActorDetailInfo(int attack, int defense, int health, float speed, float mass)
 		{
-			CheckLanguagePack();
-			
 			return string.Format(sDetailInfo, attack, defense, health, speed, mass);
 		}
 		
-		// 영웅이 아닌 캐릭터는 글이 없어 enum 이름을 돌려준다.
+		// 영웅(EActorType 앞쪽)만 글이 있다.
 		private static string	GetActorText(EActorType type, int column)
 		{
-			CheckLanguagePack();
-			
-			int		index	= (int)type;
-			
-			if (index < 0 || sActors.GetLength(0) <= index)
-			{
-				return type.ToString();
-			}
-			
-			return sActors[index, column];
+			return sActors[(int)type, column];
 		}
 	}
 }

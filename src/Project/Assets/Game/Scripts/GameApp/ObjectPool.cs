@@ -247,15 +247,11 @@ namespace Dart.GameApp
 			return 0 < stack.Count ? stack.Pop() : load();
 		}
 
-		// 보관소에 되돌린다 (이미 있으면 그대로)
+		// 보관소에 되돌린다
 		private static void Put<TKey, T>(Dictionary<TKey, Stack<T>> pool, TKey key, T item) where T : Component
 		{
-			Stack<T> stack = GetStack(pool, key);
-			if (!stack.Contains(item))
-			{
-				item.GoPool();
-				stack.Push(item);
-			}
+			item.GoPool();
+			GetStack(pool, key).Push(item);
 		}
 
 		private static Stack<T> GetStack<TKey, T>(Dictionary<TKey, Stack<T>> pool, TKey key)

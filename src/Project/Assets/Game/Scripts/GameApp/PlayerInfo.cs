@@ -597,15 +597,19 @@ namespace Dart.GameApp
 			return list;
 		}
 		
-		// 저장된 배열이 짧으면 (영웅, 아이템 추가) 기본값으로 채운다.
+		// 저장된 배열. 없으면 (새 플레이어) 기본값 count개
 		private		static		int[]		ReadIntArray(string key, int count, int defaultValue)
 		{
-			List<int>	stored	= ParseIntList(PlayerPrefs.GetString(key, string.Empty));
+			if (PlayerPrefs.HasKey(key))
+			{
+				return ParseIntList(PlayerPrefs.GetString(key, string.Empty)).ToArray();
+			}
+			
 			int[]		values	= new int[count];
 			
 			for (int i = 0; i < count; i++)
 			{
-				values[i]	= i < stored.Count ? stored[i] : defaultValue;
+				values[i]	= defaultValue;
 			}
 			
 			return values;

@@ -13,7 +13,6 @@ namespace Dart.Utility
 		private		static		AudioPlayer						sInstance;
 		
 		// #. Instance Field
-		private		readonly	MonoBehaviour					mOwner;
 		private		readonly	AudioSource						mMusicSource;		// 배경 음악 (반복 재생)
 		private		readonly	AudioSource						mSoundSource;		// 효과음
 		
@@ -32,8 +31,6 @@ namespace Dart.Utility
 		
 		private AudioPlayer(MonoBehaviour owner)
 		{
-			mOwner					= owner;
-			
 			GameObject	go			= owner.gameObject;
 			
 			mMusicSource			= go.AddComponent<AudioSource>();
@@ -45,12 +42,6 @@ namespace Dart.Utility
 		
 		public static void	InitAudioPlayer(MonoBehaviour owner)
 		{
-			// 같은 owner로 다시 불리면 AudioSource를 또 붙이지 않는다.
-			if (sInstance != null && sInstance.mOwner == owner)
-			{
-				return;
-			}
-			
 			sInstance	= new AudioPlayer(owner);
 		}
 		
