@@ -1,4 +1,3 @@
-
 namespace Dart.GameApp
 {
     public class StageDisable : BaseMapButton

@@ -48,7 +48,7 @@ namespace Dart.GameApp
 		private		const		char						cHistorySeparator			= ':';
 		private		const		string						cDateFormat					= "yyyyMMdd";
 		
-		private		static		readonly	EActorType[]	sDefaultActors				= { EActorType.Zalronix, EActorType.Uto, EActorType.Nora };
+		private		static		readonly	EActorType[]	cDefaultActors				= { EActorType.Zalronix, EActorType.Uto, EActorType.Nora };
 		
 		// #. Instance Field
 		public		int											mBestLevel;					// 기록상 도달한 최고 스테이지
@@ -621,7 +621,7 @@ namespace Dart.GameApp
 			
 			if (!PlayerPrefs.HasKey(key))
 			{
-				actors.AddRange(sDefaultActors);
+				actors.AddRange(cDefaultActors);
 				return actors;
 			}
 			

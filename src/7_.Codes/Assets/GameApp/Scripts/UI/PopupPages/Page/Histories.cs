@@ -3,10 +3,10 @@ using System.Collections.Generic;
 
 namespace Dart.GameApp
 {
-	// 최근 기록들(PlayerInfo 가 저장)
-	[Serializable]
-	public class Histories
-	{
-		public List<History> mHistories = new List<History>();
-	}
+    // 최근 기록들(PlayerInfo 가 저장)
+    [Serializable]
+    public class Histories
+    {
+        public List<History> mHistories = new List<History>();
+    }
 }
