@@ -4,7 +4,7 @@
 using System;
 using System.Collections.Generic;
 
-#pragma warning disable CS0067 // a load never fails or leaves the app here: those events are never raised
+#pragma warning disable CS0067 // an interstitial never loads, and a load never fails or leaves the app here: those events are never raised
 
 namespace GoogleMobileAds.Api
 {
@@ -33,12 +33,9 @@ namespace GoogleMobileAds.Api
 		public static readonly AdSize SmartBanner = new AdSize();
 	}
 
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Bottom }
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class Reward : EventArgs
 	{
@@ -63,7 +60,6 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { }
 		public void Show() { IsShown = true; }
 		public void Hide() { IsShown = false; }
-		public void Destroy() { IsShown = false; }
 
 	}
 
@@ -71,7 +67,6 @@ namespace GoogleMobileAds.Api
 	{
 		public static readonly List<InterstitialAd> Created = new List<InterstitialAd>();
 
-		private bool mLoaded;
 		public int ShowRequests { get; private set; }
 
 		public event EventHandler<EventArgs> OnAdLoaded;
@@ -83,25 +78,9 @@ namespace GoogleMobileAds.Api
 		public InterstitialAd(string adUnitId) { Created.Add(this); }
 
 		public void LoadAd(AdRequest request) { }
-		public bool IsLoaded() => mLoaded;
-
-		public void Show()
-		{
-			ShowRequests++;
-			if (!mLoaded) return;
-			mLoaded = false;
-			OnAdOpening?.Invoke(this, EventArgs.Empty);
-			OnAdClosed?.Invoke(this, EventArgs.Empty);
-		}
-
-		public void Destroy() { mLoaded = false; }
-
-		/// <summary>Test hook: the pending request loads.</summary>
-		public void TestLoad()
-		{
-			mLoaded = true;
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
-		}
+		public bool IsLoaded() => false;
+		public void Show() { ShowRequests++; }
+		public void Destroy() { }
 
 	}
 

@@ -40,9 +40,8 @@ public class tk2dTiledSprite : tk2dBaseSprite
 
 public class tk2dSpriteAnimationClip
 {
-	public enum WrapMode { Loop, LoopSection, Once, PingPong, RandomFrame, RandomLoop, Single }
+	public enum WrapMode { Loop, Once }
 
-	public string name;
 	public WrapMode wrapMode;
 }
 
@@ -50,17 +49,15 @@ public class tk2dSpriteAnimator : MonoBehaviour
 {
 	private readonly Dictionary<string, tk2dSpriteAnimationClip> mClips = new Dictionary<string, tk2dSpriteAnimationClip>();
 
-	public tk2dSpriteAnimationClip CurrentClip { get; private set; }
-
 	public tk2dSpriteAnimationClip GetClipByName(string name)
 	{
 		if (!mClips.TryGetValue(name, out tk2dSpriteAnimationClip clip))
 		{
-			clip = new tk2dSpriteAnimationClip { name = name };
+			clip = new tk2dSpriteAnimationClip();
 			mClips.Add(name, clip);
 		}
 		return clip;
 	}
 
-	public void Play(tk2dSpriteAnimationClip clip) { CurrentClip = clip; }
+	public void Play(tk2dSpriteAnimationClip clip) { }
 }

@@ -114,7 +114,6 @@ namespace UniRx
 	[Serializable]
 	public class StringReactiveProperty : ReactiveProperty<string>
 	{
-		public StringReactiveProperty() : base(null) { }
 		public StringReactiveProperty(string initialValue) : base(initialValue) { }
 	}
 
@@ -123,8 +122,6 @@ namespace UniRx
 	{
 		private readonly ReactiveProperty<bool> mCanExecute = new ReactiveProperty<bool>(true);
 		private readonly System.Collections.Generic.List<Func<Unit, IObservable<Unit>>> mBodies = new System.Collections.Generic.List<Func<Unit, IObservable<Unit>>>();
-
-		public IObservable<bool> CanExecute => mCanExecute;
 
 		public IDisposable Subscribe(Func<Unit, IObservable<Unit>> asyncAction)
 		{

@@ -238,9 +238,6 @@ namespace UnityEngine
 						co.mWait = Coroutine.EWait.Fixed;
 						co.mWaitFrame = sFixedSteps;
 						return;
-					case WaitForEndOfFrame _:
-						co.mWait = Coroutine.EWait.EndOfFrame;
-						return;
 					case Coroutine other:
 						if (other.mDone) continue;
 						co.mWait = Coroutine.EWait.Routine;
@@ -337,7 +334,6 @@ namespace UnityEngine
 			Resume(Coroutine.EWait.Frame);
 			Resume(Coroutine.EWait.Seconds);
 			CallAll("LateUpdate");
-			Resume(Coroutine.EWait.EndOfFrame);
 
 			foreach (Object obj in sPendingDestroy.ToArray()) DestroyNow(obj);
 			sPendingDestroy.Clear();
@@ -370,11 +366,6 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 
 		public static void Step() => Engine.Step();
-
-		public static void Frames(int count)
-		{
-			for (int i = 0; i < count && !QuitRequested; i++) Engine.Step();
-		}
 
 		public static void KeyDown(KeyCode key) => Input.Queue(() => Input.PressKey(key, true));
 		public static void KeyUp(KeyCode key) => Input.Queue(() => Input.PressKey(key, false));
@@ -419,7 +410,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Escape,
 		Space
 	}

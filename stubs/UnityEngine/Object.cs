@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) => Cloner.Instantiate(original, null);
 		public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent);
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent);
 
 		public static void Destroy(Object obj) => Engine.DestroyLater(obj);
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
@@ -66,7 +65,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform => mTransform;
-		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf => mActiveSelf;
@@ -162,7 +160,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null);
-		public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value);
 	}
 
 	public class Component : Object
@@ -178,23 +175,15 @@ namespace UnityEngine
 			set { if (mGameObject != null) mGameObject.name = value; else base.name = value; }
 		}
 
-		public string tag
-		{
-			get { return mGameObject.tag; }
-			set { mGameObject.tag = value; }
-		}
-
 		// 엔진이 켤 때 부르는 훅 (파티클 재생 등)
 		internal virtual void OnEngineEnable() { }
 
 		public T GetComponent<T>() => mGameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => mGameObject.GetComponent(type);
 		public T[] GetComponents<T>() => mGameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => mGameObject.GetComponentInParent<T>();
 		public void SendMessage(string methodName) => mGameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => mGameObject.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -241,8 +230,6 @@ namespace UnityEngine
 
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -253,7 +240,7 @@ namespace UnityEngine
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal enum EWait { None, Frame, Seconds, Fixed, EndOfFrame, Routine }
+		internal enum EWait { None, Frame, Seconds, Fixed, Routine }
 
 		internal readonly MonoBehaviour mOwner;
 		internal readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();

@@ -10,9 +10,9 @@ namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
 
-	public enum CollisionDetectionMode2D { Discrete, Continuous }
+	public enum CollisionDetectionMode2D { Continuous }
 
-	public enum PhysicMaterialCombine { Average, Multiply, Minimum, Maximum }
+	public enum PhysicMaterialCombine { }
 
 	public sealed class Rigidbody2D : Component
 	{
@@ -99,23 +99,15 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public GameObject gameObject { get; internal set; }
-		public Collider2D collider { get; internal set; }
 		public Rigidbody2D rigidbody { get; internal set; }
 		public Vector2 relativeVelocity { get; internal set; }
-		public Transform transform => gameObject.transform;
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
 		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
-		public float distance { get; internal set; }
 		public float fraction { get; internal set; }
-		public Rigidbody2D rigidbody => collider == null ? null : collider.attachedRigidbody;
-		public Transform transform => collider == null ? null : collider.transform;
-
-		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
 	public static class Physics2D
@@ -175,8 +167,8 @@ namespace UnityEngine
 					Resolve(ra, rb, normal, depth);
 					if (!sContacts.Contains(pair))
 					{
-						Collision2D forA = new Collision2D { gameObject = b.gameObject, collider = b, rigidbody = rb, relativeVelocity = vb - va };
-						Collision2D forB = new Collision2D { gameObject = a.gameObject, collider = a, rigidbody = ra, relativeVelocity = va - vb };
+						Collision2D forA = new Collision2D { gameObject = b.gameObject, rigidbody = rb, relativeVelocity = vb - va };
+						Collision2D forB = new Collision2D { gameObject = a.gameObject, rigidbody = ra, relativeVelocity = va - vb };
 						messages.Add(() => Engine.Broadcast(a.gameObject, "OnCollisionEnter2D", forA));
 						messages.Add(() => Engine.Broadcast(b.gameObject, "OnCollisionEnter2D", forB));
 					}
@@ -353,7 +345,7 @@ namespace UnityEngine
 				{
 					if (test(c)(p))
 					{
-						return new RaycastHit2D { collider = c, point = p, normal = -dir, distance = t, fraction = float.IsInfinity(distance) ? 0f : t / distance };
+						return new RaycastHit2D { collider = c, point = p, fraction = float.IsInfinity(distance) ? 0f : t / distance };
 					}
 				}
 			}

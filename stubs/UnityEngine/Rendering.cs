@@ -7,8 +7,8 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width { get; set; } = 64;
-		public int height { get; set; } = 64;
+		public int width { get; } = 64;
+		public int height { get; } = 64;
 	}
 
 	public class Texture2D : Texture { }
@@ -16,18 +16,17 @@ namespace UnityEngine
 	public sealed class Sprite : Object
 	{
 		public Rect rect => new Rect(0f, 0f, 64f, 64f);
-		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0f));
+		public Bounds bounds => new Bounds(new Vector3(rect.width, rect.height, 0f));
 	}
 
 	public sealed class Material : Object
 	{
 		public Texture mainTexture { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public sealed class Mesh : Object
 	{
-		public Vector3[] vertices { get; set; } = new Vector3[0];
+		public Vector3[] vertices { get; } = new Vector3[0];
 		public Color[] colors { get; set; } = new Color[0];
 	}
 
@@ -45,9 +44,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField] private Material mMaterial;
-		[SerializeField] private bool mEnabled = true;
 
-		public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
 		public Material sharedMaterial { get { return mMaterial; } set { mMaterial = value; } }
 	}
 
@@ -55,7 +52,6 @@ namespace UnityEngine
 	{
 		[SerializeField] private Sprite mSprite;
 		public Sprite sprite { get { return mSprite; } set { mSprite = value; } }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public sealed class ParticleSystem : Component
@@ -71,7 +67,6 @@ namespace UnityEngine
 		public bool isStopped => !isPlaying;
 
 		public void Play() { mPlaying = true; mStartTime = Time.time; }
-		public void Stop() { mPlaying = false; }
 
 		// 켜질 때 재생 (playOnAwake)
 		internal override void OnEngineEnable() => Play();
@@ -127,11 +122,11 @@ namespace UnityEngine
 	public static class Screen
 	{
 		// 게임이 강제하는 아이폰 해상도
-		public static int width { get; set; } = 640;
-		public static int height { get; set; } = 1136;
+		public static int width { get; } = 640;
+		public static int height { get; } = 1136;
 	}
 
-	public enum SystemLanguage { English, Korean, Japanese, Unknown }
+	public enum SystemLanguage { Korean }
 
 	public static class Application
 	{

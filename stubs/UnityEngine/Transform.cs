@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform and RectTransform (UnityEngine): parent, children, local and world position,
 // rotation and scale, sibling order, Find. Every object carries a RectTransform here, so UI casts always work.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform mParent;
 		internal readonly List<Transform> mChildren = new List<Transform>();
@@ -26,7 +25,6 @@ namespace UnityEngine
 		public Transform root => mParent == null ? this : mParent.root;
 		public int childCount => mChildren.Count;
 		public Transform GetChild(int index) => mChildren[index];
-		public IEnumerator GetEnumerator() => mChildren.ToArray().GetEnumerator();
 
 		public Vector3 position
 		{
@@ -40,12 +38,6 @@ namespace UnityEngine
 			set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale => mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale);
 
 		public Vector3 up
@@ -53,9 +45,6 @@ namespace UnityEngine
 			get { return rotation * Vector3.up; }
 			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		}
-
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -136,7 +125,5 @@ namespace UnityEngine
 			get { return localPosition; }
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
-
-		public Rect rect => new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y);
 	}
 }

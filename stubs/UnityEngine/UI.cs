@@ -27,7 +27,6 @@ namespace UnityEngine.Events
 		private readonly List<UnityAction<T0>> mListeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) => mListeners.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => mListeners.Remove(call);
 		public void RemoveAllListeners() => mListeners.Clear();
 
 		public void Invoke(T0 arg0)
@@ -52,8 +51,6 @@ namespace UnityEngine.UI
 
 		public Color color { get { return mColor; } set { mColor = value; } }
 		public RectTransform rectTransform => (RectTransform)transform;
-
-		public virtual void SetNativeSize() { }
 	}
 
 	public class Text : Graphic
@@ -85,7 +82,7 @@ namespace UnityEngine.UI
 		public Sprite sprite { get { return mSprite; } set { mSprite = value; } }
 		public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 
-		public override void SetNativeSize()
+		public void SetNativeSize()
 		{
 			if (mSprite != null) rectTransform.sizeDelta = new Vector2(mSprite.rect.width, mSprite.rect.height);
 		}
@@ -97,7 +94,7 @@ namespace UnityEngine.UI
 
 		public Texture texture { get { return mTexture; } set { mTexture = value; } }
 
-		public override void SetNativeSize()
+		public void SetNativeSize()
 		{
 			if (mTexture != null) rectTransform.sizeDelta = new Vector2(mTexture.width, mTexture.height);
 		}
@@ -113,7 +110,7 @@ namespace UnityEngine.UI
 	{
 		public class ButtonClickedEvent : UnityEvent { }
 
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 	}
 
 	public class Toggle : Selectable
@@ -123,7 +120,7 @@ namespace UnityEngine.UI
 		[SerializeField] private bool mIsOn;
 		[SerializeField] private ToggleGroup mGroup;
 
-		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+		public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 		public ToggleGroup group { get { return mGroup; } set { mGroup = value; } }
 
 		public bool isOn
@@ -161,7 +158,7 @@ namespace UnityEngine.UI
 		[SerializeField] private bool mWholeNumbers;
 		[SerializeField] private float mValue;
 
-		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+		public SliderEvent onValueChanged { get; } = new SliderEvent();
 
 		public float value
 		{
