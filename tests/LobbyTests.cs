@@ -254,15 +254,20 @@ namespace Dart.GameApp.Tests
 		}
 
 		[Fact]
-		public void BackKeyOverAToastLeavesIt()
+		public void BackKeyOverAToastLeavesItAndAfterItClosesTheTopPopup()
 		{
 			TestGame.Lobby();
+			TestGame.Run("click ButtonHeroInfo1");
 			ObjectPool.Instance.ShowToast("토스트");
 			TestGame.Run("key escape");
 			Assert.NotNull(TestGame.Open<PpToast>());
-			Assert.Null(TestGame.Open<PpExit>());
+			Assert.NotNull(TestGame.Open<PpEggDetail>());
+
+			TestGame.Run("click ButtonExit", "click ButtonRecord");
 			TestGame.Wait(2f);
 			Assert.Null(TestGame.Open<PpToast>());
+			TestGame.Run("key escape");
+			Assert.Null(TestGame.Open<PopupPage>());
 		}
 	}
 }

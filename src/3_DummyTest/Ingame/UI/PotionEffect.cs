@@ -10,7 +10,7 @@ namespace Dart.GameApp
     /// </summary>
     public class PotionEffect : MonoBehaviour
     {
-        public Image mImage;		// 물약 색으로 칠할 덮개
+        public Image mImage; // 물약 색으로 칠할 덮개
 
         public void SetColor(Color color)
         {

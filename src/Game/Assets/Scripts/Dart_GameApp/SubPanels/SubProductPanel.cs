@@ -9,9 +9,9 @@ namespace Dart.GameApp
     /// </summary>
     public class SubProductPanel : MonoBehaviour
     {
-        public Text mAmount;		// 수량
-        public Text mPrice;			// 가격 (통화 기호 + 값)
-        public Image mPicture;		// 상품 그림
+        public Text mAmount; // 수량
+        public Text mPrice; // 가격 (통화 기호 + 값)
+        public Image mPicture; // 상품 그림
 
         public void SetData(Money money)
         {

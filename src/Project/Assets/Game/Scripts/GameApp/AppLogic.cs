@@ -7,6 +7,7 @@ namespace Dart.GameApp
 	using System.Threading;
 	using System.Collections;
 	using System.Collections.Generic;
+	using System.Linq;
 	using Dart.Utility;
 	
 	public class AppLogic : MonoBehaviour
@@ -398,7 +399,10 @@ namespace Dart.GameApp
 		
 		public		void	RemovePopup(PopupPage popup)
 		{
-			mPopupStack.Pop ();
+			// 맨 위가 아닌 팝업(시간이 다 된 토스트)이 닫혀도 그 팝업만 뺀다
+			PopupPage[]	others	= mPopupStack.Where(p => p != popup).Reverse().ToArray();
+			mPopupStack.Clear();
+			foreach (PopupPage other in others) mPopupStack.Push(other);
 			
 			MovePopupBlock();
 		}

@@ -7,9 +7,9 @@ namespace Dart.GameApp
         /// <summary>
         /// index 자리의 값을 꺼내고 리스트에서 뺀다.
         /// </summary>
-        public static T		GetAndRemoveAt<T>(this List<T> list, int index)
+        public static T GetAndRemoveAt<T>(this List<T> list, int index)
         {
-            T	item	= list[index];
+            T item = list[index];
             list.RemoveAt(index);
             
             return item;
@@ -18,7 +18,7 @@ namespace Dart.GameApp
         /// <summary>
         /// 맨 앞의 값을 꺼내고 리스트에서 뺀다.
         /// </summary>
-        public static T		GetFirstAndRemove<T>(this List<T> list)
+        public static T GetFirstAndRemove<T>(this List<T> list)
         {
             return list.GetAndRemoveAt(0);
         }
