@@ -39,5 +39,17 @@ namespace Dart.GameApp.Tests
 			Assert.Contains("<BackgroundMusic off>", second.output);
 			Assert.Contains("ButtonPlusHeart/Text: 4", second.output);
 		}
+
+		[Fact]
+		public void DataSavedBeforeMoreHeroesAndItemsStartsWithDefaultsForTheNewOnes()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "dart-gameapp-process-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "PlayerPrefs.json"), "{\"Items\":\"s:1,2\",\"ActorLevels\":\"s:2,3\",\"ActorExperiences\":\"s:0,0\",\"ActorCapacities\":\"s:0,0\"}");
+			var run = Start(folder, "click GameStartButton", "show", "quit");
+			Assert.Equal(0, run.exit);
+			Assert.Contains("ImageHeroFace2/Text: Lv-3. Uto", run.output);
+			Assert.Contains("ImageHeroFace3/Text: Lv-1. Nora", run.output);
+		}
 	}
 }

@@ -597,12 +597,19 @@ namespace Dart.GameApp
 			return list;
 		}
 		
-		// 저장된 배열. 없으면 (새 플레이어) 기본값 count개
+		// 저장된 배열. 없으면 (새 플레이어) 기본값 count개, 짧으면 (영웅, 아이템 추가) 기본값으로 채운다.
 		private		static		int[]		ReadIntArray(string key, int count, int defaultValue)
 		{
 			if (PlayerPrefs.HasKey(key))
 			{
-				return ParseIntList(PlayerPrefs.GetString(key, string.Empty)).ToArray();
+				List<int>	stored	= ParseIntList(PlayerPrefs.GetString(key, string.Empty));
+				
+				while (stored.Count < count)
+				{
+					stored.Add(defaultValue);
+				}
+				
+				return stored.ToArray();
 			}
 			
 			int[]		values	= new int[count];
