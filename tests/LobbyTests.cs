@@ -132,6 +132,21 @@ namespace Dart.GameApp.Tests
 		}
 
 		[Fact]
+		public void RefillTimeSpentOnTheNextHeartIsKeptAcrossResumesAndSpending()
+		{
+			TestGame.Lobby();
+			PlayerInfo.Instance.WriteHeart(2);
+			PlayerInfo.Instance.WriteTimerStartDate(DateTime.Now.AddSeconds(-(AppLogic.cHeartFillSecond + 100)));
+			FrameDriver.ApplicationPause(false);
+			Assert.Equal(3, PlayerInfo.Instance.ReadHeart());
+			TestGame.Run("click ButtonGameStart");
+			Assert.Equal(2, PlayerInfo.Instance.ReadHeart());
+			TestGame.Lobby();
+			FrameDriver.ApplicationPause(false);
+			Assert.InRange(AppLogic.Instance.GetRemainSec(), AppLogic.cHeartFillSecond - 110, AppLogic.cHeartFillSecond - 100);
+		}
+
+		[Fact]
 		public void LobbyTimerCountsDownWhileHeartsAreShort()
 		{
 			TestGame.Lobby();
