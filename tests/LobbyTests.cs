@@ -253,7 +253,7 @@ namespace Dart.GameApp.Tests
 		}
 
 		[Fact]
-		public void AdsShowTheBannerInTheLobbyAndARewardedAdGivesAHeart()
+		public void AdsShowTheBannerARewardedAdGivesAHeartAndAClosedInterstitialIsMadeAnew()
 		{
 			TestGame.Lobby();
 			Assert.True(BannerView.Created.Single().IsShown);
@@ -266,6 +266,10 @@ namespace Dart.GameApp.Tests
 			TestGame.Run("click ButtonHeartAds");
 			Assert.Equal(hearts + 1, PlayerInfo.Instance.ReadHeart());
 			Assert.False(RewardBasedVideoAd.Instance.IsLoaded());
+
+			InterstitialAd interstitial = InterstitialAd.Created.Last();
+			interstitial.TestClose();
+			Assert.NotSame(interstitial, InterstitialAd.Created.Last());
 		}
 
 		[Fact]

@@ -82,6 +82,9 @@ namespace GoogleMobileAds.Api
 		public void Show() { ShowRequests++; }
 		public void Destroy() { }
 
+		/// <summary>Test hook: the shown ad is closed.</summary>
+		public void TestClose() => OnAdClosed?.Invoke(this, EventArgs.Empty);
+
 	}
 
 	public class RewardBasedVideoAd

@@ -176,6 +176,7 @@ public class GoogleAdmobImpl : MonoBehaviour
 
         // video가 정상적으로 끝나고, 종료되면, 광고 destroy를 하고, 다시 request를 합니다.
         mAdInterstitialVideo.Destroy();
+        mAdInterstitialVideo = null;
 
         RequestVideoAd();
     }
