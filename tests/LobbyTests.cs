@@ -159,6 +159,20 @@ namespace Dart.GameApp.Tests
 		}
 
 		[Fact]
+		public void LobbyNumberShowsItsDigitsInOrder()
+		{
+			TestGame.Lobby();
+			GameObject number = new GameObject("Number");
+			number.AddComponent<Button>();
+			LobbyNumber lobbyNumber = number.AddComponent<LobbyNumber>();
+			TestGame.Wait(0.1f);
+			lobbyNumber.mSourceNumber.Value = "12";
+			Transform digits = number.transform.Find("numbers");
+			Assert.True(digits.Find("bfont1").localPosition.x < digits.Find("bfont2").localPosition.x);
+			UnityEngine.Object.Destroy(number);
+		}
+
+		[Fact]
 		public void StoreOpensOnTheTabAskedForWithItsPacks()
 		{
 			TestGame.Lobby();

@@ -64,7 +64,7 @@ public class LobbyNumber : UnityEngine.MonoBehaviour
 
 
                 //이미지의 width 길이 값을 측정합니다.
-                float width = img.sprite.bounds.size.x * i * 0.3f;
+                float width = img.sprite.bounds.size.x * (mSourceNumber.Value.Length - 1 - i) * 0.3f;
 
                 //pos 세팅
                 float x = -width + mBaseX;
