@@ -44,13 +44,13 @@ namespace Dart.GameApp.Example
 			switch (words[0])
 			{
 				case "click":
-					Button button = Find<Button>(words[1], words.Length > 2 ? int.Parse(words[2]) : 0, b => b.interactable);
-					if (button == null) Console.WriteLine("> no button " + words[1]);
+					Button button = words.Length > 1 ? Find<Button>(words[1], words.Length > 2 ? int.Parse(words[2]) : 0, b => b.interactable) : null;
+					if (button == null) Console.WriteLine("> no button " + words.ElementAtOrDefault(1));
 					else { button.onClick.Invoke(); Frames(2); }
 					break;
 				case "toggle":
-					Toggle toggle = Find<Toggle>(words[1], 0, t => t.interactable);
-					if (toggle == null) Console.WriteLine("> no toggle " + words[1]);
+					Toggle toggle = words.Length > 2 ? Find<Toggle>(words[1], 0, t => t.interactable) : null;
+					if (toggle == null) Console.WriteLine("> no toggle " + words.ElementAtOrDefault(1));
 					else { toggle.isOn = words[2] == "on"; Frames(2); }
 					break;
 				case "drag":
@@ -58,7 +58,7 @@ namespace Dart.GameApp.Example
 					Drag(new Vector2(p[0], p[1]), new Vector2(p[2], p[3]));
 					break;
 				case "key":
-					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+					if (!Enum.TryParse(words.ElementAtOrDefault(1), true, out KeyCode key)) { Console.WriteLine("> no key " + words.ElementAtOrDefault(1)); break; }
 					FrameDriver.KeyDown(key);
 					Frame();
 					FrameDriver.KeyUp(key);
