@@ -141,6 +141,7 @@ namespace Dart.GameApp.Tests
 			Assert.Equal(3, PlayerInfo.Instance.ReadHeart());
 			TestGame.Run("click ButtonGameStart");
 			Assert.Equal(2, PlayerInfo.Instance.ReadHeart());
+			AppLogic.Instance.IncreaseHeartByEvent(1);
 			TestGame.Lobby();
 			FrameDriver.ApplicationPause(false);
 			Assert.InRange(AppLogic.Instance.GetRemainSec(), AppLogic.cHeartFillSecond - 110, AppLogic.cHeartFillSecond - 100);

@@ -571,6 +571,7 @@ namespace Dart.GameApp
 				IncreaseHeart(true, count);	
 				// 채운 하트 이후 경과된 시간은 다음 하트의 충전 시간으로 이어진다
 				PlayerInfo.Instance.WriteTimerStartDate(startTime.AddSeconds(count * cHeartFillSecond));
+				PlayerInfo.Instance.Save();
 			}
 			else
 			{
@@ -614,7 +615,11 @@ namespace Dart.GameApp
 			int		heart = PlayerInfo.Instance.ReadHeart() + count;
 			
 			PlayerInfo.Instance.WriteHeart(heart);
-			PlayerInfo.Instance.WriteTimerStartDate(DateTime.Now);
+			// 충전 중이 아니었을 때만 충전 시작 시간을 지금으로 (충전 중이면 그 시간을 이어간다)
+			if(cMaxFreeHeart <= heart - count)
+			{
+				PlayerInfo.Instance.WriteTimerStartDate(DateTime.Now);
+			}
 			PlayerInfo.Instance.Save();
 		}
 		
