@@ -106,6 +106,11 @@ namespace Dart.GameApp.Tests
 			TestGame.Run("click ButtonPotion3");
 			Assert.False(hero.IsPotionApplied(EPotionType.Potion3));
 			Assert.Equal("코인이 부족합니다.", TestGame.Open<PpToast>().mText.text);
+
+			TestGame.Shoot(hero, TestGame.Actor(EActorType.Thief));
+			Assert.True(GameStatus.CheckStatus(EGameStatus.ZalronixAttackTurn));
+			Assert.Equal(attack * 1.5f, hero.AttackPower, 1);
+			Assert.True(TestGame.WaitUntil(() => GameStatus.CheckStatus(EGameStatus.ZalronixTurn)));
 		}
 
 		[Fact]

@@ -52,5 +52,25 @@ namespace Dart.GameApp.Tests
 			}
 			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));
 		}
+
+		[Fact]
+		public void ZalronixGhostFliesPastAColliderWithoutAnActor()
+		{
+			TestGame.StartStage();
+			ZalronixTeamBehaviour hero = TestGame.Actor(EActorType.Zalronix) as ZalronixTeamBehaviour;
+			MonsterBehaviour thief = TestGame.Actor(EActorType.Thief) as MonsterBehaviour;
+			thief.transform.position = new Vector3(-90f, 20f, 0f);
+			GameObject wall = new GameObject("Wall");
+			wall.AddComponent<BoxCollider2D>().size = new Vector2(20f, 20f);
+			wall.transform.position = new Vector3(-140f, -150f, 0f);
+			hero.SetSkillAmount(hero.mFullSkillAmount);
+
+			TestGame.Run("wait 2");
+			TestGame.Shoot(hero, hero.transform.position + Vector3.up * 100f, 40f);
+			Assert.True(TestGame.WaitUntil(() => GameStatus.IsMyTurn(ETeamType.TeamMonster)));
+			Object.Destroy(wall);
+			Assert.Equal(75f, thief.GetCurrentHealth());
+			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));
+		}
 	}
 }

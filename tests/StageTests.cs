@@ -65,6 +65,65 @@ namespace Dart.GameApp.Tests
 			Assert.True(TestGame.WaitUntil(() => Status(EGameStatus.ZalronixTurn)));
 		}
 
+		[Fact]
+		public void AnActorThatAlreadyHoldsItsFocusShowsItOnItsTurn()
+		{
+			TestGame.Lobby();
+			DuelBehaviour thief = Prefab.LoadActor(EActorType.Thief) as DuelBehaviour;
+			GameObject focus = new GameObject("CharacterFocus");
+			focus.AddComponent<tk2dSprite>();
+			focus.transform.parent = thief.transform;
+			thief.Constructor();
+			thief.BeforeTurn();
+			Assert.False(focus.activeSelf);
+			Object.Destroy(thief.gameObject);
+		}
+
+		static T Ground<T>(Vector3 position) where T : ActorBehaviour
+		{
+			GameObject ground = new GameObject(typeof(T).Name);
+			T behaviour = ground.AddComponent<T>();
+			ground.AddComponent<Rigidbody2D>().isKinematic = true;
+			CircleCollider2D trigger = ground.AddComponent<CircleCollider2D>();
+			trigger.isTrigger = true;
+			trigger.radius = 40f;
+			ground.transform.position = position;
+			return behaviour;
+		}
+
+		[Fact]
+		public void PuddleSwallowsOnlyActorsAndMarshHurtsEachFighterOncePerSecond()
+		{
+			TestGame.StartStage();
+			PuddleBehaviour puddle = Ground<PuddleBehaviour>(new Vector3(-250f, 0f, 0f));
+			GameObject wall = new GameObject("Wall");
+			wall.AddComponent<BoxCollider2D>().size = new Vector2(20f, 20f);
+			wall.transform.position = puddle.transform.position;
+			ActorBehaviour thief = Prefab.LoadActor(EActorType.Thief);
+			thief.Constructor();
+			thief.ReadyForStage();
+			thief.transform.position = puddle.transform.position;
+			TestGame.Wait(1.5f);
+			Assert.True(thief.IsDead());
+
+			MarshBehaviour marsh = Ground<MarshBehaviour>(new Vector3(250f, 0f, 0f));
+			ActorBehaviour hero = TestGame.Actor(EActorType.Nora);
+			Vector3 start = hero.transform.position;
+			float health = hero.GetCurrentHealth();
+			hero.transform.position = marsh.transform.position;
+			TestGame.Wait(0.3f);
+			hero.transform.position = start;
+			TestGame.Wait(0.2f);
+			hero.transform.position = marsh.transform.position;
+			TestGame.Wait(1.2f);
+			Assert.Equal(health - 700f, hero.GetCurrentHealth());
+			Object.Destroy(thief.gameObject);
+			Object.Destroy(puddle.gameObject);
+			Object.Destroy(wall);
+			Object.Destroy(marsh.gameObject);
+			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));
+		}
+
 		static void ClearMonstersAndShoot()
 		{
 			foreach (MonsterBehaviour monster in PlayingActor.GetPlayingMonsterBehaviours()) monster.SetDead();

@@ -10,6 +10,7 @@ namespace Dart.GameApp
         private const float cConstantDamage = 700f;
 
         private readonly List<DuelBehaviour> mOthers = new List<DuelBehaviour>();
+        private readonly Dictionary<DuelBehaviour, Coroutine> mDamages = new Dictionary<DuelBehaviour, Coroutine>();
 
         private void OnTriggerEnter2D(Collider2D other)
         {
@@ -17,7 +18,7 @@ namespace Dart.GameApp
             if (duelBehaviour && !mOthers.Contains(duelBehaviour))
             {
                 mOthers.Add(duelBehaviour);
-                StartCoroutine(CoConstantDamage(duelBehaviour));
+                mDamages[duelBehaviour] = StartCoroutine(CoConstantDamage(duelBehaviour));
             }
         }
 
@@ -27,6 +28,8 @@ namespace Dart.GameApp
             if (duelBehaviour)
             {
                 mOthers.Remove(duelBehaviour);
+                if (mDamages.ContainsKey(duelBehaviour))
+                    StopCoroutine(mDamages[duelBehaviour]);
             }
         }
 

@@ -12,7 +12,7 @@ namespace Dart.GameApp
         private void OnTriggerEnter2D(Collider2D other)
         {
             var component = other.GetComponent<ActorBehaviour>();
-            if (!mActors.Contains(other.GetComponent<ActorBehaviour>()))
+            if (component && !mActors.Contains(component))
             {
                 mActors.Add(component);
                 StartCoroutine(CoDecreaseScaleAnimation(component));

@@ -46,7 +46,7 @@ namespace Dart.GameApp
         private void OnTriggerEnter2D(Collider2D col)
         {
             var actor = col.GetComponent<ActorBehaviour>();
-            if (actor.TeamType != ETeamType.TeamZalronix)
+            if (actor && actor.TeamType != ETeamType.TeamZalronix)
             {
                 if (actor.ActorType == EActorType.Ice)
                 {

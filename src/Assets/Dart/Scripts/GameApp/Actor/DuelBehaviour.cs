@@ -57,6 +57,10 @@ namespace Dart.GameApp
 				mFocusSprite = createObject.GetComponent<tk2dSprite>();
 				mFocusSprite.gameObject.SetActive(false);
 			}
+			else
+			{
+				mFocusSprite = focusTransform.GetComponent<tk2dSprite>();
+			}
 		}
 
 		protected virtual tk2dSprite GetSprite()

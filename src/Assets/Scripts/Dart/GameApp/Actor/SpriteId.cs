@@ -24,7 +24,7 @@ namespace Dart
             /// </summary>
             public static void Init()
             {
-                ActorBehaviour dummyActor = null;
+                ActorBehaviour dummyActor = Prefab.LoadActor(EActorType.Zalronix);
                 dummyActor.gameObject.SetActive(false);
                 tk2dSprite dummySprite = dummyActor.GetComponent<tk2dSprite>();
                 tk2dSpriteAnimator dummyAnimator = dummyActor.GetComponent<tk2dSpriteAnimator>();

@@ -298,7 +298,6 @@ namespace Dart.GameApp
 			power *= IsPotionApplied(EPotionType.Potion3) ? 1.2f : 1.0f;			
 			
 			AddForce(direction, power);	
-			InitUsedAllPotions();
 
 		}	
 		
