@@ -84,7 +84,7 @@ namespace Dart.GameApp
             else
             {
                 color = powerMode ? Color.blue : Color.cyan;
-                this.mArrowCurveSprite.dimensions = new Vector2(this.mArrowSprite.dimensions.x, 100f + 200 * scale);
+                this.mArrowCurveSprite.dimensions = new Vector2(this.mArrowCurveSprite.dimensions.x, 100f + 200 * scale);
                 this.mArrowCurveSprite.color = color;
                 this.mHalfCircleCurve.transform.localScale = new Vector3(0.4f + Mathf.Min(scale, 0.6f), 0.3f + Mathf.Min(scale, 0.7f), 1.0f);
                 this.mHalfCircleCurveSprite.color = new Color(color.r, color.g, color.b, Mathf.Min(scale, color.a));

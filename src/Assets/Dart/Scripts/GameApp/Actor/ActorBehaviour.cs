@@ -151,7 +151,7 @@ namespace Dart.GameApp
 			}
 			
 			// Double Calls, Only One Collision Sound
-			if(this.GetHashCode() < collision.GetHashCode())
+			if(this.gameObject.GetHashCode() < collision.gameObject.GetHashCode())
 			{
 				AudioPlayer.Instance.PlaySound(EAudioSound.SoundImpact);
 			}
@@ -164,7 +164,7 @@ namespace Dart.GameApp
 
 		protected virtual void Hit( Collision2D collision )
 		{
-			if(this.GetHashCode() < collision.GetHashCode())
+			if(this.gameObject.GetHashCode() < collision.gameObject.GetHashCode())
 			{
 				ActorBehaviour actor = collision.gameObject.GetComponent<ActorBehaviour>();
 

@@ -16,6 +16,7 @@ namespace Dart.GameApp
 
 		protected tk2dSprite mSprite;
 		protected tk2dSprite mFocusSprite;
+		private Coroutine mFocusAnimation;
 
 		[SerializeField][DisableInEditor]
 		public int mStandbyImageCount;
@@ -76,7 +77,9 @@ namespace Dart.GameApp
 			if(GameStatus.IsMyBeforeTurn(TeamType))
 			{
 				mFocusSprite.gameObject.SetActive(true);
-				StartCoroutine(CoFocusAnimation());
+				if( mFocusAnimation != null )
+					StopCoroutine(mFocusAnimation);
+				mFocusAnimation = StartCoroutine(CoFocusAnimation());
 			}
 			else
 			{

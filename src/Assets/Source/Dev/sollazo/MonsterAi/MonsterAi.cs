@@ -189,9 +189,8 @@ namespace Dart.GameApp {
 					if (valid) {
 						break;
 					}
-					newDestination.x /= 2;
-					newDestination.y /= 2;
 					length2 /= 2;
+					newDestination = originPos + (Vector2)newDirection * length2;
 				}
 				if (valid) {
 					hit2D = FireRayCast(mCandidateAttack.mMonsterBehaviour, width, newDirection, length2);
@@ -450,7 +449,7 @@ namespace Dart.GameApp {
 					minDis = LiveZone.mTop - zalronixPosition.y;
 				}
 				if (Mathf.Abs(zalronixPosition.y - LiveZone.mBottom) < minDis) {
-					minDis = zalronixPosition.y - LiveZone.mBottom;
+					minDis = Mathf.Abs(zalronixPosition.y - LiveZone.mBottom);
 				}
 				bores[i] = minDis;
 			}

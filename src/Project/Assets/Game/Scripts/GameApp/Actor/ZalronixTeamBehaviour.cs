@@ -46,9 +46,6 @@ namespace Dart.GameApp
 		{
 			base.ReadyForStage ();
 
-			// 스킬 게이지 설정
-			mFullSkillAmount 	= Health * 10;
-
 			// 캐릭터 레벨
 			int		level	= PlayerInfo.Instance.GetLevel(ActorType);
 			
@@ -63,6 +60,9 @@ namespace Dart.GameApp
 			Health 			= retHealth;
 			AttackPower		= retAttackPower;
 			DefencePower	= retDefencePower;
+
+			// 스킬 게이지 설정
+			mFullSkillAmount 	= Health * 10;
 
 
 			// Zalronix Size설정
