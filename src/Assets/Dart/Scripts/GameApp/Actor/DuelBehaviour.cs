@@ -16,6 +16,7 @@ namespace Dart.GameApp
 
 		protected tk2dSprite mSprite;
 		protected tk2dSprite mFocusSprite;
+		private Coroutine mFocusAnimation;
 
 		[SerializeField][DisableInEditor]
 		public int mStandbyImageCount;
@@ -57,6 +58,10 @@ namespace Dart.GameApp
 				mFocusSprite = createObject.GetComponent<tk2dSprite>();
 				mFocusSprite.gameObject.SetActive(false);
 			}
+			else
+			{
+				mFocusSprite = focusTransform.GetComponent<tk2dSprite>();
+			}
 		}
 
 		protected virtual tk2dSprite GetSprite()
@@ -72,7 +77,9 @@ namespace Dart.GameApp
 			if(GameStatus.IsMyBeforeTurn(TeamType))
 			{
 				mFocusSprite.gameObject.SetActive(true);
-				StartCoroutine(CoFocusAnimation());
+				if( mFocusAnimation != null )
+					StopCoroutine(mFocusAnimation);
+				mFocusAnimation = StartCoroutine(CoFocusAnimation());
 			}
 			else
 			{
