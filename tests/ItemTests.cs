@@ -65,6 +65,22 @@ namespace Dart.GameApp.Tests
 			Assert.Equal(monsters, PlayingActor.GetPlayingMonsterBehaviours().Select(m => m.transform.position).ToArray());
 			Assert.Empty(GameStatus.GetMonsterAttack());
 			Assert.True(TestGame.WaitUntil(() => !GameStatus.IsBrokenClockTime()));
+			EffectManager.StopClockEffect();
+		}
+
+		[Fact]
+		public void BrokenClockLeavesAWonStageOver()
+		{
+			TestGame.StartStage();
+			Give(EItemType.BrokenClock, 1);
+
+			TestGame.Run("click ButtonBrokenClock", "wait 1");
+			foreach (MonsterBehaviour monster in PlayingActor.GetPlayingMonsterBehaviours()) monster.SetDead();
+			ActorBehaviour hero = TestGame.Actor(EActorType.Uto);
+			TestGame.Shoot(hero, hero.transform.position + Vector3.up * 100f, 60f);
+			Assert.True(TestGame.WaitUntil(() => GameStatus.CheckStatus(EGameStatus.GameOver)));
+			TestGame.Wait(0.5f);
+			Assert.True(GameStatus.CheckStatus(EGameStatus.GameOver));
 		}
 
 		[Fact]
@@ -102,6 +118,7 @@ namespace Dart.GameApp.Tests
 			Assert.True(hero.IsPotionApplied(EPotionType.Potion2));
 			Assert.Equal(0, PlayerInfo.Instance.GetCoin());
 			Assert.Equal(attack * 1.5f, hero.AttackPower, 1);
+			Assert.NotEqual(0f, GameUi.Instance.mPotionButtons[(int)EPotionType.Potion5].mPotionEffect.mImage.color.a);
 
 			TestGame.Run("click ButtonPotion3");
 			Assert.False(hero.IsPotionApplied(EPotionType.Potion3));
@@ -128,6 +145,20 @@ namespace Dart.GameApp.Tests
 			Assert.NotNull(TestGame.Open<PpPurchasePotion>());
 			Assert.Equal(1, PlayerInfo.Instance.GetPotionPurchaseCount());
 			Assert.Empty(FrameDriver.Errors);
+		}
+
+		[Fact]
+		public void SelectionMarkBobsFromItsPlaceEachTimeItIsShown()
+		{
+			TestGame.StartStage();
+			SetMoney(600, 0);
+			Transform mark = GameUi.Instance.mActorInfos[0].mSelectionMark.transform;
+			Vector3 rest = mark.localPosition;
+
+			TestGame.Run("wait 2", "click ItemShop", "click PurchaseButton", "wait 0.8", "click ActorInfo1");
+			TestGame.Run("click ItemShop", "click PurchaseButton", "wait 0.5");
+			Assert.InRange(mark.localPosition.y, rest.y - 20f, rest.y);
+			TestGame.Run("click ActorInfo1");
 		}
 	}
 }

@@ -52,5 +52,14 @@ namespace Dart.GameApp.Tests
 			}
 			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));
 		}
+
+		[Fact]
+		public void FaceButtonInALaterGameBeforeAHeroIsTouchedDoesNothing()
+		{
+			TestGame.StartStage();
+			TestGame.StartStage();
+			TestGame.Run("click ActorFaceButton");
+			Assert.Empty(FrameDriver.Errors);
+		}
 	}
 }

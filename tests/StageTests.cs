@@ -125,9 +125,11 @@ namespace Dart.GameApp.Tests
 		}
 
 		[Fact]
-		public void ContinueBuysBackTheChosenEggsForDimon()
+		public void ContinueBuysBackTheChosenEggsForDimonAndALaterLossGrantsItsScoreOnce()
 		{
 			TestGame.StartStage();
+			TestGame.Shoot(TestGame.Actor(EActorType.Zalronix), TestGame.Actor(EActorType.Thief));
+			Assert.True(TestGame.WaitUntil(() => Status(EGameStatus.ZalronixTurn)));
 			LoseStage();
 			PlayerInfo.Instance.IncreaseDimon(3 - PlayerInfo.Instance.GetDimon());
 
@@ -139,6 +141,10 @@ namespace Dart.GameApp.Tests
 			Assert.Null(TestGame.Open<PpContinue>());
 			Assert.True(TestGame.WaitUntil(() => Status(EGameStatus.ZalronixTurn)));
 			Assert.Equal(PlayerInfo.Instance.GetChoicedActors()[0], PlayingActor.GetPlayingZalronixTeamBehaviours().Single().ActorType);
+
+			int experience = PlayerInfo.Instance.GetExperience(EActorType.Zalronix);
+			LoseStage();
+			Assert.Equal(experience + GameStatus.GetStageScore(), PlayerInfo.Instance.GetExperience(EActorType.Zalronix));
 		}
 
 		[Fact]

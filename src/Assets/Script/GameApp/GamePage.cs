@@ -451,6 +451,8 @@ namespace Dart.GameApp
 					}
 				}
 			}
+			// 준 경험치는 다음 패배 때 다시 주지 않는다
+			InitExp();
 
 			return is3Leveled;
 		}
@@ -904,7 +906,11 @@ namespace Dart.GameApp
 			// 시계효과가 사라진다
 			EffectManager.StopClockEffect();
 
-			ChangeToMyTurn(EItemType.BrokenClock);
+			// 공격 중, 몬스터 턴, 게임 종료 때 끝나면 상태는 그대로 두고 아이템 표시만 갱신한다
+			if (GameStatus.CheckStatus(EGameStatus.ZalronixTurn))
+				ChangeToMyTurn(EItemType.BrokenClock);
+			else
+				mGameUi.ReloadItemCount();
 		}
 
 

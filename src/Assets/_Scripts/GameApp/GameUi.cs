@@ -71,7 +71,7 @@ namespace Dart.GameApp
         {
             Button button = mActorInfos[0].GetComponent<Button>();
             Image image = button.GetComponent<Image>();
-            return new Vector2(image.sprite.rect.x, image.sprite.rect.y);
+            return new Vector2(image.sprite.rect.width, image.sprite.rect.height);
         }
 
 
@@ -666,7 +666,7 @@ namespace Dart.GameApp
 
         public void OnActorFaceButton(Button button)
         {
-            bool activeSkill = mFocusBehaviour.UseSkillIfPossible();
+            bool activeSkill = IsFocusValid() && mFocusBehaviour.UseSkillIfPossible();
             if(activeSkill)
             {
                 mActorView.ShowSkillUsingImageRotation();

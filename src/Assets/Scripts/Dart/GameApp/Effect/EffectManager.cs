@@ -78,8 +78,9 @@ namespace Dart
 
 			public static void StopClockEffect()
 			{
-				if(sCeb != null)
+				if(sCeb != null && cUsingEffects.Contains(sCeb))
 				sCeb.ForceStop();
+				sCeb = null;
 			}
 
 			public static void Easing(Transform from, Transform to)

@@ -22,11 +22,13 @@ namespace Dart.GameApp {
 
 		private ZalronixTeamBehaviour mActor;
 		private bool mShowSelectionMark;
+		private Vector3 mSelectionMarkPosition; // 선택 표시가 움직이기 전 위치
 		private const int cMaxGaugeSize = 110; // 100 percent        
 
 		private void Awake() {
 			Button button = GetComponent<Button>();
 			button.onClick.AddListener(OnClick);
+			mSelectionMarkPosition = mSelectionMark.transform.localPosition;
 			mSelectionMark.gameObject.SetActive(false);
 		}
 
@@ -117,6 +119,7 @@ namespace Dart.GameApp {
 					if (false == mDeadSign.enabled) {
 						mShowSelectionMark = value;
 						mSelectionMark.gameObject.SetActive(mShowSelectionMark);
+						StopAllCoroutines();
 						StartCoroutine(CoSelectionMarkMoveUpDown());
 					}
 				} else {
@@ -128,6 +131,7 @@ namespace Dart.GameApp {
 
 		private IEnumerator CoSelectionMarkMoveUpDown() {
 			// 올라가거나 내려감
+			mSelectionMark.transform.localPosition = mSelectionMarkPosition;
 
 			float percentage = 0F;
 			float startScale = 0.9F;

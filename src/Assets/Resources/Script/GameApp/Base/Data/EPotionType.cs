@@ -41,11 +41,11 @@ namespace Dart.GameApp
 			cCoin[ 5 ] = 500;
 
 			cEffectColor = new Color[ cCount ];
-			cEffectColor[ 0 ] = new Color( 1.0f, 0.0f, 0.0f, 0.4f );
-			cEffectColor[ 1 ] = new Color( 0.0f, 0.42f, 0.71f, 0.4f );
-			cEffectColor[ 2 ] = new Color( 1.0f, 1.0f, 1.0f, 0.4f );
-			cEffectColor[ 3 ] = new Color( 0.8f, 0.5f, 0.8f, 0.4f );
-			cEffectColor[ 4 ] = new Color( 0.0f, 1.0f, 0.0f, 0.4f );
+			cEffectColor[ 1 ] = new Color( 1.0f, 0.0f, 0.0f, 0.4f );
+			cEffectColor[ 2 ] = new Color( 0.0f, 0.42f, 0.71f, 0.4f );
+			cEffectColor[ 3 ] = new Color( 1.0f, 1.0f, 1.0f, 0.4f );
+			cEffectColor[ 4 ] = new Color( 0.8f, 0.5f, 0.8f, 0.4f );
+			cEffectColor[ 5 ] = new Color( 0.0f, 1.0f, 0.0f, 0.4f );
 		}
 
 		public static int GetCount()
