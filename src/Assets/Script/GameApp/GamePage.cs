@@ -1285,7 +1285,6 @@ namespace Dart.GameApp
 				if (PlayingActor.GetActorCount(type) == 1)
 				{
 					PlayingActor.GetFirstActor(type).transform.GetChild(0).SetActive(false);
-					break;
 				}
 			}
 		}

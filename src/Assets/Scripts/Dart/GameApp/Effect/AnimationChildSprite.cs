@@ -52,6 +52,7 @@ namespace Dart
                         {
                             mCurrentIndex = 0;
                             mPercentage = 0f;
+                            mSprite.spriteId = mSprite.GetSpriteIdByName(1 < mSpriteCount ? mPreSpriteName + mCurrentIndex.ToString("D2") : mPreSpriteName);
                         }
                         else
                         {

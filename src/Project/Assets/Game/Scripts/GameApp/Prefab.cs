@@ -85,7 +85,7 @@ namespace Dart.GameApp
 			}
 			
 			string	tex = EStageBackgroundInfo.GetTextureName(type);			
-			Texture	t 	= LoadResource(cTextureDir, cStageDir, tex) as Texture;
+			Texture	t 	= Resources.Load(CombinePath(cTextureDir, cStageDir, tex)) as Texture;
 			
 			obj.GetComponent<Renderer>().sharedMaterial.mainTexture	= t;
 			obj.name = EStageBackgroundInfo.GetName(type);

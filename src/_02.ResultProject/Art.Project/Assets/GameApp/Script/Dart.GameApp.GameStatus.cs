@@ -234,7 +234,7 @@ namespace Dart.GameApp {
 		/// <param name="teamType">상대를 체크 할 팀</param>
 		/// <returns>반대쪽 팀이 공격 중인가?!</returns>
 		public static bool IsEnemeyAttack(ETeamType teamType) {
-			return (false == IsMyAttack(teamType));
+			return (false == IsMyAttack(teamType)) && (IsMyAttack(ETeamType.TeamZalronix) || IsMyAttack(ETeamType.TeamMonster));
 		}
 
 		/// <summary>
@@ -345,16 +345,16 @@ namespace Dart.GameApp {
 		}
 
 		/// <summary>
-		/// * 생존 보수 점수
+		/// * 원샷 보수 점수
 		/// </summary>
-		public static int GetAliveBonusScore() {
+		public static int GetOneShotBonusScore() {
 			return GetOneShotCount() * 50;
 		}
 
 		/// <summary>
-		/// * 원샷 보수 점수
+		/// * 생존 보수 점수
 		/// </summary>
-		public static int GetOneShotBonusScore() {
+		public static int GetAliveBonusScore() {
 			int bonusScore = 0;
 			int heroMemberCount = PlayingActor.GetPlayingZalronixTeamBehaviours().Count;
 
