@@ -910,7 +910,10 @@ namespace Dart.GameApp
 			if (GameStatus.CheckStatus(EGameStatus.ZalronixTurn))
 				ChangeToMyTurn(EItemType.BrokenClock);
 			else
+			{
+				mGameUi.HideItemExplan(EItemType.BrokenClock);
 				mGameUi.ReloadItemCount();
+			}
 		}
 
 
