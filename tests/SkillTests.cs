@@ -72,5 +72,14 @@ namespace Dart.GameApp.Tests
 			Assert.Equal(75f, thief.GetCurrentHealth());
 			Assert.True(FrameDriver.Errors.Count == 0, string.Join("\n", FrameDriver.Errors));
 		}
+
+		[Fact]
+		public void FaceButtonInALaterGameBeforeAHeroIsTouchedDoesNothing()
+		{
+			TestGame.StartStage();
+			TestGame.StartStage();
+			TestGame.Run("click ActorFaceButton");
+			Assert.Empty(FrameDriver.Errors);
+		}
 	}
 }
