@@ -568,7 +568,7 @@ namespace Dart.GameApp
 			// 채워져야할 카운트가 1 이상이면 하트를 채운다
 			if(0 < count)
 			{
-				IncreaseHeart(true, count);	
+				IncreaseHeart(false, count);	
 				// 채운 하트 이후 경과된 시간은 다음 하트의 충전 시간으로 이어진다
 				PlayerInfo.Instance.WriteTimerStartDate(startTime.AddSeconds(count * cHeartFillSecond));
 				PlayerInfo.Instance.Save();
