@@ -79,10 +79,10 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public bool isPlaying => mPlaying && (loop || clip == null || Time.time - mStarted < clip.length);
-		private float mStarted;
+		public bool isPlaying => mPlaying && (loop || clip == null || Time.time - mStartTime < clip.length);
+		private float mStartTime;
 
-		public void Play() { mPlaying = true; mStarted = Time.time; }
+		public void Play() { mPlaying = true; mStartTime = Time.time; }
 		public void Stop() { mPlaying = false; }
 		public void PlayOneShot(AudioClip oneShot) { }
 	}

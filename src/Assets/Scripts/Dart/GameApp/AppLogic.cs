@@ -137,9 +137,9 @@ namespace Dart.GameApp
 		// HeartTimer를 재시작 해 줌
 		private void OnApplicationPause(bool pauseStatus)
 		{
-			bool	onPause	= !pauseStatus;
+			bool	onResume	= !pauseStatus;
 			
-			if (onPause) 
+			if (onResume) 
 			{
 				OnHeartApplicationResume(true);					// Heart Timer work
 			}			

@@ -38,7 +38,7 @@ namespace Dart.GameApp
                 var energy = GetActivatedSkillEnergy();
                 yield return new WaitForSeconds(0.2f);
 
-                var endOfFrame = new WaitForFixedUpdate();
+                var waitForFixedUpdate = new WaitForFixedUpdate();
 
                 GetComponent<Rigidbody2D>().isKinematic = true;
 
@@ -63,7 +63,7 @@ namespace Dart.GameApp
                         }
                     }
                 }
-                yield return endOfFrame;
+                yield return waitForFixedUpdate;
                 GetComponent<Rigidbody2D>().isKinematic = false;
 
             }

@@ -534,12 +534,12 @@ namespace Dart.GameApp
 					{
 						ActorBehaviour actorBehaviour = PlayingActor.AddHero(heros[i], i);
 						actorBehaviour.GetComponent<Rigidbody2D>().isKinematic = true;
-						var texture = actorBehaviour.GetComponent<tk2dSprite>();
-						if (texture == null)
+						var sprite = actorBehaviour.GetComponent<tk2dSprite>();
+						if (sprite == null)
 						{
-							texture = actorBehaviour.GetComponentInChildren<tk2dSprite>();
+							sprite = actorBehaviour.GetComponentInChildren<tk2dSprite>();
 						}
-						texture.color = new Color(1, 1, 1, 0);
+						sprite.color = new Color(1, 1, 1, 0);
 
 						Dragger dragger = actorBehaviour.GetComponent<Dragger>();
 						dragger.InitDelegate(FingerDown, FingerMove, FingerUp, FingerCancel);
@@ -585,8 +585,8 @@ namespace Dart.GameApp
 				mResurrectionEggs[i].GetComponent<Collider2D>().enabled = true;
 
 				// change z position for "forward player than others"
-				Vector3 esposoPosition = new Vector3(newPosition.x, newPosition.y, mResurrectionEggs[i].transform.localPosition.z);
-				mResurrectionEggs[i].transform.localPosition = esposoPosition;
+				Vector3 eggPosition = new Vector3(newPosition.x, newPosition.y, mResurrectionEggs[i].transform.localPosition.z);
+				mResurrectionEggs[i].transform.localPosition = eggPosition;
 			}
 			mResurrectionEggs.Clear();
 		}
@@ -754,8 +754,8 @@ namespace Dart.GameApp
 				if (0 < TouchManager.GetTouchInfo().mTouchCount)
 				{
 					Vector3 fingerPosition = TouchManager.GetTouchInfo().mPosition;
-					Vector2 v1 = Camera.main.ScreenToWorldPoint(new Vector3(fingerPosition.x, fingerPosition.y, 0));
-					RaycastHit2D hit2D = Physics2D.Raycast(v1, Vector3.forward);
+					Vector2 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(fingerPosition.x, fingerPosition.y, 0));
+					RaycastHit2D hit2D = Physics2D.Raycast(worldPoint, Vector3.forward);
 
 					if (hit2D.collider != null)
 					{
@@ -1121,17 +1121,17 @@ namespace Dart.GameApp
 		/// <returns></returns>
 		private IEnumerator ChangeMonsterTurnUi()
 		{
-			int mTurnCount = 0;
+			int turnCount = 0;
 
 			// additional count when the broken clock is used
 			if (GameStatus.IsBrokenClockTime())
 			{
-				yield return mLocalCo.StartCoroutine (mGameUi.ChangeTurnBrokenClock (mTurnCount, ETeamType.TeamMonster));
+				yield return mLocalCo.StartCoroutine (mGameUi.ChangeTurnBrokenClock (turnCount, ETeamType.TeamMonster));
 				mLocalCo.StartCoroutine (CoCheck(EGameStatus.AfterMonsterTurn));
 			}
 			else
 			{
-				yield return mLocalCo.StartCoroutine (mGameUi.ChangeTurn (mTurnCount, ETeamType.TeamMonster));
+				yield return mLocalCo.StartCoroutine (mGameUi.ChangeTurn (turnCount, ETeamType.TeamMonster));
 				GameStatus.ChangeStatus (EGameStatus.MonsterTurn);
 			}
 		}
@@ -1251,12 +1251,12 @@ namespace Dart.GameApp
 		/// <returns></returns>
 		private IEnumerator ChangeZalronixTurnUi()
 		{
-			int mTurnCount = 0;
+			int turnCount = 0;
 			// additional count when the broken clock is used
 			if (GameStatus.IsBrokenClockTime()) {
-				yield return mLocalCo.StartCoroutine (mGameUi.ChangeTurnBrokenClock (mTurnCount, ETeamType.TeamZalronix));
+				yield return mLocalCo.StartCoroutine (mGameUi.ChangeTurnBrokenClock (turnCount, ETeamType.TeamZalronix));
 			} else{
-				yield return mLocalCo.StartCoroutine(mGameUi.ChangeTurn(mTurnCount, ETeamType.TeamZalronix));
+				yield return mLocalCo.StartCoroutine(mGameUi.ChangeTurn(turnCount, ETeamType.TeamZalronix));
 			}
 
 			mGameUi.InitUsedPotions();
@@ -1665,8 +1665,8 @@ namespace Dart.GameApp
 				{	
 
 
-					float direction = mLauncherBehaviour.GetCalculatedActorPower(mEffectiveLength);
-					mLocalCo.StartCoroutine(Fire(direction));
+					float distance = mLauncherBehaviour.GetCalculatedActorPower(mEffectiveLength);
+					mLocalCo.StartCoroutine(Fire(distance));
 				}
             }
         }

@@ -332,7 +332,7 @@ namespace Dart.GameApp {
 			sCurrentStageScore = 0;
 		}
 
-		public static void AddLastStageScore(int score) {
+		public static void SetLastStageScore(int score) {
 			sLastStageScore = score;
 		}
 

@@ -51,8 +51,8 @@ namespace Dart.GameApp
             mExplainDict.Add(EItemType.Hammer, "cKeyItemCommentHammer");
             mExplainDict.Add(EItemType.BrokenClock, "cKeyItemCommentBrokenClock");
             mExplainDict.Add(EItemType.Lightning, "cKeyItemCommentLightning");
-            Vector2 mBackgoundSize = mSpriteHurryUp.GetComponent<SpriteRenderer>().sprite.bounds.size;
-            mSpriteHurryUp.transform.localScale = new Vector3(Helper.mDeviceWorldWidth / mBackgoundSize.x, Helper.mDeviceWorldHeight / mBackgoundSize.y, 1f);
+            Vector2 backgroundSize = mSpriteHurryUp.GetComponent<SpriteRenderer>().sprite.bounds.size;
+            mSpriteHurryUp.transform.localScale = new Vector3(Helper.mDeviceWorldWidth / backgroundSize.x, Helper.mDeviceWorldHeight / backgroundSize.y, 1f);
             mSpriteHurryUp.SetActive(false);
 
             EnableActorInfoButtons(false);
@@ -323,7 +323,7 @@ namespace Dart.GameApp
                 GameStatus.AddScore(aliveBonusScore);
                 mAliveBonusScore.text = "생존 보너스: " + aliveBonusScore;
                 mOneShotBonusScore.text = "원샷 점수: " + oneShotBonusScore;
-                GameStatus.AddLastStageScore(GameStatus.GetCurrentStageScore() + aliveBonusScore + oneShotBonusScore);
+                GameStatus.SetLastStageScore(GameStatus.GetCurrentStageScore() + aliveBonusScore + oneShotBonusScore);
                 Instance.ChangeScore();
                 GameStatus.InitOneShotCount();
                 GameStatus.InitTurnScore();

@@ -66,7 +66,7 @@ namespace Dart.GameApp
             var distance = 600f + (600 * power);
             var startPoint = mGhost.transform.localPosition;
 
-            var endOfFrame = new WaitForFixedUpdate();
+            var waitForFixedUpdate = new WaitForFixedUpdate();
 
             var percentage = 0f;
             while (percentage <= 1f)
@@ -78,7 +78,7 @@ namespace Dart.GameApp
                 mGhost.transform.localPosition = move;
                 var currentDistance = Vector3.Distance(startPoint, mGhost.transform.localPosition);
                 percentage = currentDistance / distance;
-                yield return endOfFrame;
+                yield return waitForFixedUpdate;
             }
 
             DestroyGhost();

@@ -10,7 +10,7 @@ namespace Dart
 			private static readonly EffectManager cInstance = new EffectManager();
 			private static readonly List<EffectBehaviour> cUsingEffects = new List<EffectBehaviour>();
             
-			private static EffectBehaviour sCeb;
+			private static EffectBehaviour sClockEffect;
 
 			private static EffectBehaviour GetEffectBehaviour(EEffectType type)
 			{
@@ -71,16 +71,16 @@ namespace Dart
 				ObjectPool.Instance.ReturnEffect(eb);
 			}
 
-			public static void ShowClockEffect(Transform p, Vector3 po)
+			public static void ShowClockEffect(Transform parent, Vector3 localPosition)
 			{
-				sCeb = ShowEffect(EEffectType.BrokenMapLock, p, po);
+				sClockEffect = ShowEffect(EEffectType.BrokenMapLock, parent, localPosition);
 			}
 
 			public static void StopClockEffect()
 			{
-				if(sCeb != null && cUsingEffects.Contains(sCeb))
-				sCeb.ForceStop();
-				sCeb = null;
+				if(sClockEffect != null && cUsingEffects.Contains(sClockEffect))
+				sClockEffect.ForceStop();
+				sClockEffect = null;
 			}
 
 			public static void Easing(Transform from, Transform to)

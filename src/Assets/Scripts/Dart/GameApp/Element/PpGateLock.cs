@@ -11,7 +11,7 @@ namespace Dart.GameApp
         int mRequiredCount;             // 유지 해야할 별 갯수
         int mNavigationOrder;
 
-        public void SetStarCount(int navigationOrder)
+        public void SetNavigationOrder(int navigationOrder)
         {
             mNavigationOrder = navigationOrder;
         }

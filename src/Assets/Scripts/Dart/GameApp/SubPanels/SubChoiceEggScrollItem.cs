@@ -41,9 +41,9 @@ namespace Dart.GameApp
 
         void OnInfoButton()
         {
-            var p1 = ObjectPool.Instance.GetPopup(typeof(PpEggDetail)) as PpEggDetail;
-            p1.SetActor(this.mActor);
-            p1.OnShow();
+            var popup = ObjectPool.Instance.GetPopup(typeof(PpEggDetail)) as PpEggDetail;
+            popup.SetActor(this.mActor);
+            popup.OnShow();
         }
 
         void OnSelectButton()

@@ -23,7 +23,7 @@ namespace Dart.GameApp
             mPanels[0].SetActive(true);
         }
 
-        private void ValueChanged(bool a, int index)
+        private void ValueChanged(bool isOn, int index)
         {
             for (int i = 0; i < mPanels.Length; i++)
             {

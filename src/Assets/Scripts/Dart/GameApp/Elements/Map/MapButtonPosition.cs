@@ -43,8 +43,8 @@ namespace Dart.GameApp
             int count = mMapButtonPositions.Length;
             for (int i = 0; i < count; i++)
             {
-                Spot mapInfo = mSpotInfo.mPositions[i];
-                mMapButtonPositions[i] = mMapInfo.DecodingFromWorldMapViewPort(mapInfo.mMapPortX, mapInfo.mMapPortY);
+                Spot spot = mSpotInfo.mPositions[i];
+                mMapButtonPositions[i] = mMapInfo.DecodingFromWorldMapViewPort(spot.mMapPortX, spot.mMapPortY);
             }
         }
 

@@ -26,7 +26,7 @@ public class LobbyNumber : UnityEngine.MonoBehaviour
             mNumberObject = new UnityEngine.GameObject("numbers");
 
 
-            UnityEngine.Transform parent0 = mParent.transform.root;
+            UnityEngine.Transform root = mParent.transform.root;
 
             //이미지 오브젝트의 부모를 세팅합니다.
             mNumberObject.transform.SetParent(mParent.transform);
@@ -55,9 +55,9 @@ public class LobbyNumber : UnityEngine.MonoBehaviour
                 img.SetNativeSize();
 
 
-                float sclX = parent0.transform.localScale.x * img.transform.localScale.x*0.3f;
-                float sclY = parent0.transform.localScale.y * img.transform.localScale.y*0.3f;
-                float sclZ = parent0.transform.localScale.z * img.transform.localScale.z;
+                float sclX = root.transform.localScale.x * img.transform.localScale.x*0.3f;
+                float sclY = root.transform.localScale.y * img.transform.localScale.y*0.3f;
+                float sclZ = root.transform.localScale.z * img.transform.localScale.z;
 
 
                 img.transform.localScale = new UnityEngine.Vector3(sclX, sclY, sclZ);

@@ -18,7 +18,7 @@ namespace Dart.GameApp
         [SerializeField]
         private Text[] mLately3Scores;
 
-        const string mDefaultScore = ": --";
+        const string cDefaultScore = ": --";
         
 
         protected override void Awake()
@@ -40,7 +40,7 @@ namespace Dart.GameApp
 
             if (bestHistory.mScore == null)
             {
-                mBestHighScore.text = mDefaultScore;
+                mBestHighScore.text = cDefaultScore;
             }
             else
             {
@@ -49,7 +49,7 @@ namespace Dart.GameApp
 
             if (todayHistory.mScore == null)
             {
-                mTodayHighScore.text = mDefaultScore;
+                mTodayHighScore.text = cDefaultScore;
             }
             else
             {

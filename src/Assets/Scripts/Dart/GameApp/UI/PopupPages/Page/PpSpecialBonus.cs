@@ -68,27 +68,27 @@ namespace Dart.GameApp
 
         private void MakeItemPanel()
         {
-            var RectTransforms = new Image[mPanelCount];
+            var itemAreas = new Image[mPanelCount];
 
             mItemAreaWidth = mItemArea.rectTransform.sizeDelta.x;
             mTotalItemWidth = mItemAreaWidth * mPanelCount + cGap * (mPanelCount - 1);
             mDeadPoint = -mTotalItemWidth / 2f;
 
-            RectTransforms[0] = mItemArea;
+            itemAreas[0] = mItemArea;
 
             for (int i = 1; i < mPanelCount; ++i)
             {
                 GameObject go = Instantiate<GameObject>(mItemArea.gameObject);
 
-                RectTransforms[i] = go.GetComponent<Image>();
-                RectTransforms[i].transform.SetParent(mItemArea.transform.parent);
+                itemAreas[i] = go.GetComponent<Image>();
+                itemAreas[i].transform.SetParent(mItemArea.transform.parent);
             }
 
             for (int i = 0; i < mPanelCount; ++i)
             {
-                Image itemImage = RectTransforms[i].transform.Find("Item").GetComponent<Image>();
+                Image itemImage = itemAreas[i].transform.Find("Item").GetComponent<Image>();
 
-                mItemPanels.Add(new ItemPanel(RectTransforms[i].rectTransform, itemImage));
+                mItemPanels.Add(new ItemPanel(itemAreas[i].rectTransform, itemImage));
             }
         }
 

@@ -27,7 +27,7 @@ namespace Dart.GameApp
 				PlayerInfo.Instance.SetCurrentNavigationOrder(mNavigationOrder);
 
 				PpGateLock pp = ObjectPool.Instance.GetPopup(typeof(PpGateLock)) as PpGateLock;
-				pp.SetStarCount(mNavigationOrder);
+				pp.SetNavigationOrder(mNavigationOrder);
 				pp.OnShow();
 			}
         }
