@@ -70,7 +70,7 @@ namespace Dart.GameApp
 		private float mBeforeLength;
 		private float mCurrentLength;
 
-		private readonly System.Collections.Generic.List<ActorBehaviour> mResurrectionEggs = new System.Collections.Generic.List<ActorBehaviour>();
+		private readonly List<ActorBehaviour> mResurrectionEggs = new List<ActorBehaviour>();
 
 		private float[] mActorsEnergies = new float[3];
 
@@ -176,7 +176,7 @@ namespace Dart.GameApp
 
 			AppLogic.Instance.AddRefreshPage(this);
 
-			Dart.Utility.AudioPlayer.Instance.ReplayGameMusic();
+			AudioPlayer.Instance.ReplayGameMusic();
 
 			// message 
 			// 갖고 있는 모든 상태를 초기화 시킨 다음 
@@ -247,7 +247,7 @@ namespace Dart.GameApp
 		private void ShowPausePopup()
 		{
 
-			var type = typeof(Dart.GameApp.PpPause);
+			var type = typeof(PpPause);
 			if (!AppLogic.Instance.IsTopPopup(type))
 			{
 				ObjectPool.Instance.ShowPopup(type);
@@ -604,7 +604,7 @@ namespace Dart.GameApp
 			{
 				yield return new WaitForFixedUpdate();
 				
-				percentage += UnityEngine.Time.smoothDeltaTime / 1f;
+				percentage += Time.smoothDeltaTime / 1f;
 				
 				PlayingActor.ChangeZalronixTeamScale(Mathf.Clamp(percentage, 0.0f, 1.0f));
 				PlayingActor.ChangeZalronixTeamAlpha(Mathf.Clamp(percentage, 0.0f, 1.0f));
@@ -896,7 +896,7 @@ namespace Dart.GameApp
 			while (GameStatus.IsBrokenClockTime())
 			{
 				yield return null;
-				itemTime -= (UnityEngine.Time.smoothDeltaTime) * 0.8f;
+				itemTime -= (Time.smoothDeltaTime) * 0.8f;
 				mGameUi.ChangeItemExplanCountDownTimer(itemTime);
 				if (itemTime < 0.0f)
 				{
@@ -968,7 +968,7 @@ namespace Dart.GameApp
 			}
 
 			EActorType[] playingHeros = PlayerInfo.Instance.GetChoicedActors();
-			System.Collections.Generic.List<ZalronixTeamBehaviour> playingTingbos = PlayingActor.GetPlayingZalronixTeamBehaviours();
+			List<ZalronixTeamBehaviour> playingTingbos = PlayingActor.GetPlayingZalronixTeamBehaviours();
 
 			for (int i = 0; i < playingHeros.Length; i++)
 			{
@@ -1321,7 +1321,7 @@ namespace Dart.GameApp
 
 		private void NormalizeUnSelectedActor(ActorBehaviour ab)
 		{
-			System.Collections.Generic.List<ZalronixTeamBehaviour> tingbos = PlayingActor.GetPlayingZalronixTeamBehaviours();
+			List<ZalronixTeamBehaviour> tingbos = PlayingActor.GetPlayingZalronixTeamBehaviours();
 			// prevent exceptional flow.
 			for (int i = 0; i < tingbos.Count; i++)
 			{
@@ -1657,8 +1657,7 @@ namespace Dart.GameApp
 
 				if (mEffectiveLength <= cMinDistance)
 				{
-					ZalronixTeamBehaviour zalronix = mFocusedActor as ZalronixTeamBehaviour;
-                    zalronix.ChangeFaceType(EActorStatus.stnby);
+					mFocusedActor.ChangeFaceType(EActorStatus.stnby);
 					mLauncher.GoInvisiblePosition();
 				}
 				else
@@ -1685,9 +1684,7 @@ namespace Dart.GameApp
             distance -= cMinDistance;
             distance /= 120.0f;
 
-            float result = distance * distance;
-											
-            return result;
+            return distance * distance;
 
         }
         #endregion

@@ -25,7 +25,7 @@ namespace Dart
 				for (int i = 0; i < starCount; ++i)
 				{
 					mStars[i].SetActive(true);
-					Dart.GameApp.EffectManager.ShowEffect(Dart.GameApp.EEffectType.PopStarEffect, mStars[i].transform, new Vector3(0f, 0f, -1f));
+					EffectManager.ShowEffect(EEffectType.PopStarEffect, mStars[i].transform, new Vector3(0f, 0f, -1f));
 					yield return new WaitForSeconds(0.55f);
 				}
 			}

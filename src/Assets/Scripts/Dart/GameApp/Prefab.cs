@@ -60,9 +60,8 @@ namespace Dart.GameApp
 		{
 			GameObject	obj 		= Object.Instantiate(Resources.Load(
 				CombinePath(cPrefabDir, cActorDir, EActorTypeInfo.GetName(actor)))) as GameObject;
-			ActorBehaviour	behaviour 	= obj.GetComponent<ActorBehaviour>();
 			
-			return behaviour;
+			return obj.GetComponent<ActorBehaviour>();
 		}
 		#endregion
 		

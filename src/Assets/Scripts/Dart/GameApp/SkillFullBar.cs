@@ -52,7 +52,7 @@ namespace Dart
 
             void Start()
             {
-                var mSkillFullBarChangeStream = Observable.FromCoroutine(()=>CoActiveEffect())
+                Observable.FromCoroutine(()=>CoActiveEffect())
                 .SelectMany(()=>CoInactiveEffect())
                 .RepeatUntilDestroy(this)
                 .Subscribe(_=>{});
@@ -65,7 +65,7 @@ namespace Dart
                 if (mParent.GetActor().IsSkillFull() && !mParent.IsDead())
                 {
                     ActiveEffect();
-                    yield return Observable.Timer(System.TimeSpan.FromSeconds(cBlinkDelayTime)).ToYieldInstruction();
+                    yield return Observable.Timer(TimeSpan.FromSeconds(cBlinkDelayTime)).ToYieldInstruction();
                 }
                 else InactiveEffect();
 
@@ -76,7 +76,7 @@ namespace Dart
                 if (mParent.GetActor().IsSkillFull() && !mParent.IsDead())
                 {
                     InactiveEffect();
-                    yield return Observable.Timer(System.TimeSpan.FromSeconds(cBlinkDelayTime)).ToYieldInstruction();
+                    yield return Observable.Timer(TimeSpan.FromSeconds(cBlinkDelayTime)).ToYieldInstruction();
                 }
                 else InactiveEffect();
 

@@ -211,9 +211,7 @@ namespace Dart.GameApp
 		
 		public static float GetDamage( DuelBehaviour other, float defencePower, Collision2D collision )
 		{
-			float damage = 0;
-
-			damage = collision.relativeVelocity.magnitude * other.AttackPower / 2000f;
+			float damage = collision.relativeVelocity.magnitude * other.AttackPower / 2000f;
 
 			if(damage < 10)
 				damage = 10;
@@ -233,9 +231,7 @@ namespace Dart.GameApp
 
 		public static float GetDamage( DuelBehaviour target, DuelBehaviour other )
 		{
-			float damage = 0;
-
-			damage = 1000 * target.DefencePower * other.AttackPower / 7000f;
+			float damage = 1000 * target.DefencePower * other.AttackPower / 7000f;
 
 			if(damage < 10)
 				damage = 10;

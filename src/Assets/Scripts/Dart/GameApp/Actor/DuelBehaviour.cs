@@ -258,7 +258,7 @@ namespace Dart.GameApp
 
 		public float GetRemainHealthPercentage()
 		{
-			return mCurrentHealth / (float)this.Health;
+			return mCurrentHealth / this.Health;
 		}
 
 		public override void HitByItem( EItemType item )

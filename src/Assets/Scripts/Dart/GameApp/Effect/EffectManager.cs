@@ -89,8 +89,7 @@ namespace Dart
 
 			public static FireShot GetFireShotEffect(EEffectType type, Transform parent, Vector3 localPosition)
 			{
-				FireShot effect = GetEffectBehaviour(EEffectType.SkillFireShotShounFire) as FireShot;
-				return effect;
+				return GetEffectBehaviour(EEffectType.SkillFireShotShounFire) as FireShot;
 			}
 
 			public static void ReturnEffect(EffectBehaviour eb)

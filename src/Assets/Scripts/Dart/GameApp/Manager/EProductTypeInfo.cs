@@ -61,11 +61,7 @@ namespace Dart.GameApp
 
         public static bool IsExist(string name, out EProductType type)
         {
-            EProductType temp = EProductType.dimon10;
-            var retValue = cDictionary.TryGetValue(name, out temp);
-            type = temp;
-
-            return retValue;
+            return cDictionary.TryGetValue(name, out type);
         }
 
         public static string[] GetAllProductIds()

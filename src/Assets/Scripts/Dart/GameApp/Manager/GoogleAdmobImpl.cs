@@ -80,7 +80,7 @@ public class GoogleAdmobImpl : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        mainThread = System.Threading.Thread.CurrentThread;
+        mainThread = Thread.CurrentThread;
 
         RequestBannerAd();
         RequestVideoAd();
@@ -89,9 +89,7 @@ public class GoogleAdmobImpl : MonoBehaviour
 
     private void RequestBannerAd()
     {
-        string id = string.Empty;
-
-        id = mBannerId;
+        string id = mBannerId;
 
         if (mAdBannerView == null)
         {
@@ -125,9 +123,7 @@ public class GoogleAdmobImpl : MonoBehaviour
 
     private void RequestVideoAd()
     {
-        string id = string.Empty;
-
-        id = mInterstitialId;
+        string id = mInterstitialId;
 
         if (mAdInterstitialVideo == null)
         {
@@ -200,9 +196,7 @@ public class GoogleAdmobImpl : MonoBehaviour
 
     private void RequestRewardAd()
     {
-        string id = string.Empty;
-
-        id = mHeartOrCoinRewardId;
+        string id = mHeartOrCoinRewardId;
 
         this.mAdRewardVideo.LoadAd(mRequests[(int)AdType.Reward], id);
     }
@@ -312,7 +306,7 @@ public class GoogleAdmobImpl : MonoBehaviour
 
 
         Debug.Log("Reward video is success.");
-        Debug.Log("Is this unity main thread??? " + (mainThread == System.Threading.Thread.CurrentThread));
+        Debug.Log("Is this unity main thread??? " + (mainThread == Thread.CurrentThread));
 
         Debug.Log(string.Format("[Reward] type : {0}, amount : {1}!", args.Type, args.Amount));
 

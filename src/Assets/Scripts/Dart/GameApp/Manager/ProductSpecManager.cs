@@ -80,14 +80,12 @@ namespace Dart.GameApp
 
         public static string GetItemUiPrice(EProductType productType)
         {
-            var spec = cSpecs[productType];
-            return spec.mUiPrice;
+            return cSpecs[productType].mUiPrice;
         }
 
         public static int GetItemCount(EProductType productType)
         {
-            var spec = cSpecs[productType];
-            return spec.mCount[0];
+            return cSpecs[productType].mCount[0];
         }
 
         public static List<ProductSpec> GetSpecs()

@@ -25,8 +25,7 @@ namespace Dart.GameApp
 			
 			if( mPossibleFade )
 			{
-				bool b = GameStatus.CheckStatus( EGameStatus.AfterMonsterTurn );
-				bool fade = !b;
+				bool fade = !GameStatus.CheckStatus( EGameStatus.AfterMonsterTurn );
 				DoFade(fade);
 			}
 		}

@@ -7,7 +7,7 @@ public class LobbyNumber : UnityEngine.MonoBehaviour
     private UnityEngine.UI.Button mParent;
 
     private UnityEngine.GameObject mNumberObject;
-    public UniRx.StringReactiveProperty mSourceNumber = new UniRx.StringReactiveProperty(string.Empty);
+    public StringReactiveProperty mSourceNumber = new StringReactiveProperty(string.Empty);
     
     [UnityEngine.SerializeField]
     private float mBaseX = 36f;

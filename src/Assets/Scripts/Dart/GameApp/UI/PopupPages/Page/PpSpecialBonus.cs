@@ -126,7 +126,7 @@ namespace Dart.GameApp
 
             while (0 < goal.Count)
             {
-                int randomIndex = UnityEngine.Random.Range(0, goal.Count);
+                int randomIndex = Random.Range(0, goal.Count);
                 int need = goal.GetAndRemoveAt(randomIndex);
 
                 mItemPanels[panelIndex++].SetItemImage(mItems[need]);
