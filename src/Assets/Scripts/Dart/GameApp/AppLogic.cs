@@ -60,7 +60,7 @@ namespace Dart.GameApp
 		public 		const		int						cMaxFreeHeart = 5;			// 무료로 충전할수있는 하트 기본 정해진 개수
 		public		const		int						cHeartFillMinute = 10;		// 하트가 충전되는 시간 (분단위)
 		public		const		int						cHeartFillSecond = 600;		// 하트가 충전되는 시간 (초단위)
-		private		int						mRemainSec = 600;			// 시간제로 하트 충전할때 필요한 시간(초)계산값
+		private		int						mRemainSec = cHeartFillSecond;			// 시간제로 하트 충전할때 필요한 시간(초)계산값
 		
 		
 		public		Texture[]		mZalronixTeamTextures;

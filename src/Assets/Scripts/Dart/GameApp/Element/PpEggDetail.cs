@@ -61,7 +61,7 @@ namespace Dart.GameApp
             {
                 int level = PlayerInfo.Instance.GetLevel(mActorType);
                 string msg;
-                if (level < 30)
+                if (level < ZalronixTeamInfo.cMaxLevel)
                 {
                     int upLevel = level + 1;
                     msg = level + " 레벨에서 " + upLevel + " 레벨로 상승했습니다.";
@@ -77,7 +77,7 @@ namespace Dart.GameApp
             {
                 int capa = PlayerInfo.Instance.GetCapacity(mActorType);
                 string msg;
-                if (capa < 12)
+                if (capa < ZalronixTeamInfo.cMaxCapacityStep)
                 {
                     int upCapa = capa + 1;
                     msg = capa + " 단계에서 " + upCapa + " 단계로 상승했습니다.";

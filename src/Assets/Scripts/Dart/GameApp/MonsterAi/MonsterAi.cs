@@ -125,7 +125,7 @@ namespace Dart.GameApp {
 					power = 50.50505f * distance * 2;
 				}
 			} else {
-				power = 91000f;
+				power = ActorBehaviour.cMaxForcePower;
 			}
 			mCandidateAttack.mCandidatePower = power * Random.Range(ai.mMinPower, ai.mMaxPower);
 			mListener.MonsterAttackInfo(mCandidateAttack);
@@ -225,7 +225,7 @@ namespace Dart.GameApp {
 		}
 
 		public static Vector2 RationalTransform(Vector2 org, float angle) {
-			float rad = 0.0174532924f * angle;
+			float rad = Mathf.Deg2Rad * angle;
 			float xNew = org.x * Mathf.Cos(rad) - org.y * Mathf.Sin(rad);
 			float yNew = org.x * Mathf.Sin(rad) + org.y * Mathf.Cos(rad);
 			return new Vector3(xNew, yNew);

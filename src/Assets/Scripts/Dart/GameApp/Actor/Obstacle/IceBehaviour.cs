@@ -15,7 +15,7 @@ namespace Dart.GameApp
 
 			mIceSprite = GetComponent<tk2dSprite>();
 
-			mCrackSpriteIds = new int[5];
+			mCrackSpriteIds = new int[SpriteId.cIceBlockCrackStep];
 
 			for(int i = 0; i < mCrackSpriteIds.Length; i++)
 			{

@@ -57,7 +57,7 @@ namespace Dart.GameApp
             mHeartText.text = AppLogic.Instance.GetHeartCount() + string.Empty;
             mStarCount.text = PlayerInfo.Instance.GetTotalStarCount() + string.Empty;
 
-            if(AppLogic.Instance.GetHeartCount() < 5 && false == mShowTimer)
+            if(AppLogic.Instance.GetHeartCount() < AppLogic.cMaxFreeHeart && false == mShowTimer)
             {
                 mShowTimer = true;
                 StartCoroutine(CoTimer());
@@ -66,7 +66,7 @@ namespace Dart.GameApp
 
         private IEnumerator CoTimer()
         {
-            while(AppLogic.Instance.GetHeartCount() < 5 && true == mShowTimer)
+            while(AppLogic.Instance.GetHeartCount() < AppLogic.cMaxFreeHeart && true == mShowTimer)
             {
                 int minute = AppLogic.Instance.GetRemainSec() / 60;
                 int second = AppLogic.Instance.GetRemainSec() % 60;
