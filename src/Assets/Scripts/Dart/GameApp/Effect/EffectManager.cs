@@ -79,7 +79,7 @@ namespace Dart
 			public static void StopClockEffect()
 			{
 				if(sClockEffect != null && cUsingEffects.Contains(sClockEffect))
-				sClockEffect.ForceStop();
+					sClockEffect.ForceStop();
 				sClockEffect = null;
 			}
 
